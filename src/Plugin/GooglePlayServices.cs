@@ -1,0 +1,54 @@
+using GooglePlayGames;
+using UnityEngine;
+
+namespace Plugin
+{
+    public class GooglePlayServices : MonoBehaviour
+    {
+        public void AuthenticateLogin()
+        {
+            // Activate must come before Authenticate so that Social.localUser goes through Play
+            // Games.
+            PlayGamesPlatform.Activate();
+            // This flag is set before authentication finishes, and it is set whether or not
+            // sign-in succeeds.
+            Singleton<PlayFabController>.s_Instance.isLoginSNS = true;
+
+            UnityEngine.Social.localUser.Authenticate((bool success) =>
+            {
+                if (success)
+                {
+                    Debug.Log("Login success");
+                }
+                else
+                {
+                    Debug.Log("Login Fail");
+                }
+            });
+        }
+
+        public void GetNamePlayer()
+        {
+            // userName is read only inside the callback, after sign-in succeeds.
+            UnityEngine.Social.localUser.Authenticate((bool success) =>
+            {
+                if (success)
+                {
+                    GetName(success);
+                }
+                else
+                {
+                    Debug.Log("Login Fail");
+                }
+            });
+        }
+
+        void GetName(bool success)
+        {
+            if (success)
+                Singleton<PlayFabController>.s_Instance.SetPlayerDisplayInfo(UnityEngine.Social.localUser.userName, null, null);
+            else
+                Debug.Log("Cant get name player");
+        }
+    }
+}
