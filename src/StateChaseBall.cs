@@ -32,8 +32,8 @@ public class StateChaseBall : State
 
     public override void Enable()
     {
-        // Only resets speed on a fresh entry; a running or disabled state ignores Enable.
-        if (process != StateProcess.Restart) return;
+        // Only resets speed on a fresh entry (from Disable); a running state ignores Enable.
+        if (process != StateProcess.Disable) return;
 
         movement.MoveSpeed = speed;
         process = StateProcess.Running;

@@ -1,0 +1,3 @@
+public class ShoeSkinManager : SkinManagerBase<ShoeData>
+{
+}

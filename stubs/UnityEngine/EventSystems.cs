@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine.EventSystems (pointer handler interfaces and event data; no raycasting).
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+
+    /// <summary>Base of the UI components; Unity's messages as overridable methods.</summary>
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void OnEnable() { }
+
+        protected virtual void OnDisable() { }
+
+        public virtual bool IsActive() { return enabled && gameObject != null && gameObject.activeInHierarchy; }
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        /// <summary>The last enabled event system, or null; pointer data may be made without one.</summary>
+        public static EventSystem current { get; set; }
+
+        protected override void OnEnable() { current = this; }
+
+        protected override void OnDisable() { if (current == this) current = null; }
+    }
+
+    public class BaseEventData
+    {
+        protected readonly EventSystem m_EventSystem;
+
+        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+
+        public bool used { get; private set; }
+
+        public void Use() { used = true; }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        public int pointerId;
+        public Vector2 position;
+        public Vector2 pressPosition;
+        public int clickCount = 1;
+        public InputButton button;
+        public GameObject pointerPress;
+    }
+}
