@@ -35,8 +35,8 @@ public static class GameConfig
         /// <summary>Off the top of the left goal, back into the field.</summary>
         public static readonly Vector2 FORCE_GOAL_LEFT = new Vector2(300f, 150f);
         public static readonly Vector2 FORCE_GOAL_RIGHT = new Vector2(-300f, 150f);
-        public static readonly Vector2 FORCE_FOOTKICK = new Vector2(0f, 200f);
-        public static readonly Vector2 FORCE_HEADKICK = new Vector2(0f, 300f);
+        public static readonly Vector2 FORCE_FOOTKICK = new Vector2(0f, 350f);
+        public static readonly Vector2 FORCE_HEADKICK = new Vector2(0f, 400f);
         public static readonly Vector2 FORCE_KICK = new Vector2(0f, 450f);
         /// <summary>Times the aim vector of a skill shot (uncapped speed).</summary>
         public const float FORCE_SKILL_SHOOT = 125f;

@@ -348,6 +348,7 @@ public class LoadLeaderboard : UIController
                 // Shows the local name in place of the cached one, so a rename appears before the
                 // server refreshes.
                 list[i].textName.text = PlayFabController.Instance.GetNamePlayer();
+                list[i].avatar.sprite = PlayFabController.Instance.GetAvatarPlayer();
 
             }
 

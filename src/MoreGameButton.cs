@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class MoreGameButton : BaseButton {
-	private string m_AndroidLink = string.Empty;
+	[SerializeField] private string m_AndroidLink = string.Empty;
 	private string m_IosLink = string.Empty;
 
 	/// <summary>

@@ -24,6 +24,8 @@ public class PanelLoading : UIController
     {
         this.RegisterListener(EventID.LoadingScene, OnShowLoading);
         this.RegisterListener(EventID.LoadedScene, OnHideLoading);
+        // Active only to register; hidden until a scene change starts.
+        SetActive(false);
     }
 
     void OnShowLoading(object param = null)

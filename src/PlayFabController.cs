@@ -669,7 +669,7 @@ public class PlayFabController : PersistentSingleton<PlayFabController>
         {
             if (result.Data == null || result.Data.Count == 0)
             {
-                Debug.LogError( "No user data available");
+                SetUpToBackUp();
             }
             else
             {
@@ -717,6 +717,7 @@ error =>
         Singleton<DataCommon>.s_Instance.GetSkinByType<SkillManager>().SetDataRestore(_dataBackUp.dataSkinBackUp.skillData);
 
         currentPlayer = _dataBackUp.currentPlayer;
+        SetPlayerDisplayInfo(currentPlayer.userName);
 
         Singleton<LoadSceneManager>.s_Instance.SaveCoin(_dataBackUp.totalCoin);
 

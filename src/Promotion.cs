@@ -94,7 +94,7 @@ public class Promotion : PopupBase
 		for (int i = count - 1; i >= 0; i--) 
 		{
 			GamePromo game = list [i];
-			bool cond = game.android_id.Equals (Application.identifier) || game.ios_id.Equals (string.Empty);
+			bool cond = game.android_id.Equals (Application.identifier) || game.ios_id.Equals (PRODUCT_ID_IOS);
 			#if UNITY_IOS
 			cond = cond || !game.IsIOSAvailable();
 			#elif UNITY_ANDROID

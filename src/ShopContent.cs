@@ -97,13 +97,8 @@ public class ShopContent : MonoBehaviour
         ICategory category = GetCategory(type);
         List<ShopItemInfo> cells = listItemShop[tab].itemShop;
 
-        for (int i = 0; i < Mathf.Max(cells.Count, category.Length); i++)
+        for (int i = 0; i < category.Length; i++)
         {
-            if (i >= category.Length)
-            {
-                cells[i].gameObject.SetActive(false);
-                continue;
-            }
             if (i >= cells.Count)
             {
                 cells.Add(Instantiate(cells[0], cells[0].transform.parent));
@@ -126,6 +121,11 @@ public class ShopContent : MonoBehaviour
             else
                 cell.Parse(type, data, i, isUsed);
 
+            // Each cell's buttons get their own names (e.g. "BuyHat0"), so each can be told apart.
+            cell.name = type.ToString() + i;
+            cell.btnUnlock.name = "Buy" + cell.name;
+            cell.btnPreview.name = "Preview" + cell.name;
+            cell.btnRemove.name = "Remove" + cell.name;
             cell.isItemSelected = isUsed;
             cell.btnRemove.gameObject.SetActive(isUsed && (type == ElementType.Hat || type == ElementType.Glass));
             cell.OnBuy = (id) => Buy(type, id);

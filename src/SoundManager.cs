@@ -49,10 +49,11 @@ public class SoundManager : Singleton<SoundManager>
         musicSource.Play();
     }
 
-    /// <summary>Music on or off (the saved "StateMusic"); GameConfig.music follows it.</summary>
+    /// <summary>Music on or off, saved as "StateMusic"; GameConfig.music follows it.</summary>
     public void SetMusicVolume(bool isOn)
     {
         GameConfig.music = isOn;
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("StateMusic", isOn);
         musicSource.volume = isOn ? 1f : 0f;
     }
 

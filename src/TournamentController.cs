@@ -235,7 +235,8 @@ public class TournamentController : TSingleton<TournamentController>
     }
 
     /// <summary>
-    /// Saves the bracket and, while the player is in the current group, the opponent as "DataCPU".
+    /// Saves the bracket and, while the player is in the current group, the opponent as "DataCPU"
+    /// with a strength ("LevelBot") that grows by round.
     /// </summary>
     void Save(PlayerData data)
     {
@@ -248,6 +249,7 @@ public class TournamentController : TSingleton<TournamentController>
             if (myIndex >= 0) {
                 PlayerBaseData opponent = group.playerData[myIndex ^ 1];
                 cpu = JsonUtility.ToJson(new CPUData(opponent.idAvatar, opponent.name));
+                SetLevelCPUData(round);
             }
         }
         ObscuredPrefs.SetString("DataCPU", cpu);

@@ -4,9 +4,10 @@ using UnityEngine;
 namespace FSMTemplate
 {
     /// <summary>
-    /// A character driven by states: the current state runs each step, then the first of its
-    /// transitions whose condition holds changes the state, and its internal transitions fire their
-    /// states' actions. The first non-internal state added starts. A frozen character runs nothing.
+    /// A character driven by states: each step the first transition of the current state whose
+    /// condition holds changes the state, then the current state runs and its internal transitions
+    /// fire their states' actions. The first non-internal state added starts. A frozen character
+    /// runs nothing.
     /// </summary>
     public class FiniteStateMachine : CharacterControl
     {
@@ -40,6 +41,15 @@ namespace FSMTemplate
             if (m_CurrentState == null && !EnterFirstState()) return;
             if (isProgressSkillFreeze) return;
 
+            if (m_CurrentState.type == loop) {
+                foreach (Transition transition in m_CurrentState.transitions) {
+                    if (transition.condition.Check()) {
+                        ChangeState(transition.targetState);
+                        break;
+                    }
+                }
+            }
+
             if (loop == StateType.Update) {
                 m_CurrentState.RunUpdate();
             }
@@ -47,13 +57,6 @@ namespace FSMTemplate
                 m_CurrentState.RunFixedUpdate();
             }
             if (m_CurrentState.type != loop) return;
-
-            foreach (Transition transition in m_CurrentState.transitions) {
-                if (transition.condition.Check()) {
-                    ChangeState(transition.targetState);
-                    break;
-                }
-            }
 
             // Actions such as jump, kick or a skill only fire during live play.
             GameController game = Singleton<GameController>.s_Instance;

@@ -84,7 +84,7 @@ namespace PlayFab
                 if (error == null) resultCallback?.Invoke(result);
                 else errorCallback?.Invoke(error);
             }
-            catch (Exception e) { Debug.LogError("PlayFab callback error: " + e); }
+            catch (Exception e) { Debug.LogException(e); }
         }
     }
 }

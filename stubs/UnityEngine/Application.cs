@@ -34,7 +34,8 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string identifier => Setting("GAME_IDENTIFIER", "com.example.headfootball");
         public static string productName => Setting("GAME_PRODUCT_NAME", "Head Football");
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>Reachable by default; a host or test sets NotReachable to play offline (settable here only).</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>Prints and records the URL; nothing is opened.</summary>
         public static void OpenURL(string url)

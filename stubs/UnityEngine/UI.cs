@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI (Graphic, Image, Text, RawImage, Button, Slider, InputField; plain, no canvas batching).
+// Stand-in for UnityEngine.UI (Graphic, Image, Text, RawImage, Button, Slider, Toggle, InputField; plain, no canvas batching).
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -195,6 +195,25 @@ namespace UnityEngine.UI
             if (v == m_Value) return;
             m_Value = v;
             onValueChanged.Invoke(v);
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        [System.Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        private bool m_IsOn = true;
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        /// <summary>A change fires onValueChanged.</summary>
+        public bool isOn { get { return m_IsOn; } set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
+
+        /// <summary>A tap flips isOn.</summary>
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable()) isOn = !isOn;
         }
     }
 
