@@ -1,8 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using PlayFab;
 using UnityEngine;
@@ -145,49 +141,5 @@ public class HomeStartTests
             Assert.Equal(1, LocalUser().userPublisherData.idAvatar);
             Assert.Empty(Debug.loggedExceptions);
         });
-    }
-
-    /// <summary>
-    /// A tiny HTTP server on the loopback address that answers every request 200. A TcpListener, as
-    /// HttpListener refuses requests whose Host header (the game's host name) is not its own.
-    /// </summary>
-    sealed class LocalSite : IDisposable
-    {
-        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-
-        public LocalSite()
-        {
-            m_Listener.Start();
-            Task.Run(Serve);
-        }
-
-        public int port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
-
-        async Task Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    using (TcpClient client = await m_Listener.AcceptTcpClientAsync())
-                    {
-                        NetworkStream stream = client.GetStream();
-                        byte[] buffer = new byte[4096];
-                        string request = string.Empty;
-                        int read;
-                        while (!request.Contains("\r\n\r\n") && (read = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
-                            request += Encoding.ASCII.GetString(buffer, 0, read);
-                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
-                        await stream.WriteAsync(answer, 0, answer.Length);
-                    }
-                }
-            }
-            catch (Exception) { }
-        }
-
-        public void Dispose()
-        {
-            m_Listener.Stop();
-        }
     }
 }

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using FSMTemplate;
 using PlayFab;
@@ -210,28 +206,5 @@ public class MatchTests : IDisposable
     static List<int> Chosen() => JsonUtility.FromJson<ListSkillChoosed>(ObscuredPrefs.GetString("SkillChoosed")).listSkillChoosed;
 
     /// <summary>The connection check's site, answered on this machine with 200 OK.</summary>
-    static readonly string s_Site = Serve();
-
-    static string Serve()
-    {
-        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        Task.Run(async () =>
-        {
-            while (true)
-            {
-                using (TcpClient client = await listener.AcceptTcpClientAsync())
-                {
-                    NetworkStream stream = client.GetStream();
-                    byte[] buffer = new byte[4096];
-                    string request = "";
-                    for (int n = 1; n > 0 && !request.Contains("\r\n\r\n");)
-                        request += Encoding.ASCII.GetString(buffer, 0, n = await stream.ReadAsync(buffer, 0, buffer.Length));
-                    byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
-                    await stream.WriteAsync(answer, 0, answer.Length);
-                }
-            }
-        });
-        return listener.LocalEndpoint.ToString();
-    }
+    static readonly string s_Site = "127.0.0.1:" + new LocalSite().port;
 }

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
@@ -17,7 +13,7 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class OnlineTests : IDisposable
 {
-    static readonly string s_Hosts = StartServer();
+    static readonly string s_Hosts = "google.com=127.0.0.1:" + new LocalSite().port;
 
     public OnlineTests()
     {
@@ -208,33 +204,5 @@ public class OnlineTests : IDisposable
             Permission = UserDataPermission.Public
         };
         return account;
-    }
-
-    /// <summary>Answers every request with 200 OK, as the connection check's site would.</summary>
-    static string StartServer()
-    {
-        TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-        server.Start();
-        Task.Run(async () =>
-        {
-            while (true)
-            {
-                using (TcpClient client = await server.AcceptTcpClientAsync())
-                {
-                    try
-                    {
-                        NetworkStream stream = client.GetStream();
-                        byte[] buffer = new byte[8192];
-                        string request = "";
-                        for (int n = 1; n > 0 && !request.Contains("\r\n\r\n");)
-                            request += Encoding.ASCII.GetString(buffer, 0, n = await stream.ReadAsync(buffer, 0, buffer.Length));
-                        byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 2\r\nConnection: close\r\n\r\nok");
-                        await stream.WriteAsync(answer, 0, answer.Length);
-                    }
-                    catch (Exception) { }
-                }
-            }
-        });
-        return "google.com=" + server.LocalEndpoint;
     }
 }

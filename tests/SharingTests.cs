@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Facebook.Unity;
 using UnityEngine;
@@ -145,7 +141,7 @@ public class SharingTests
             { "/games.json", Encoding.UTF8.GetBytes(list) },
             { "/android-only.jpg", picture.EncodeToJPG() },
         };
-        using (LocalServer server = new LocalServer(files))
+        using (LocalSite server = new LocalSite(files))
         {
             Environment.SetEnvironmentVariable("GAME_WWW_HOSTS", "promo.example.com=localhost:" + server.port);
             try
@@ -168,41 +164,5 @@ public class SharingTests
         string image = "http://promo.example.com/" + name + ".jpg";
         return "{\"name\":\"" + name + "\",\"android_id\":\"" + android + "\",\"ios_id\":\"" + ios +
             "\",\"image_portrait\":\"" + image + "\",\"image_landscape\":\"" + image + "\",\"image_icon\":\"" + image + "\"}";
-    }
-
-    /// <summary>Answers GETs on the loopback address from a table of paths; 404 for the rest.</summary>
-    sealed class LocalServer : IDisposable
-    {
-        readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-        public readonly int port;
-
-        public LocalServer(Dictionary<string, byte[]> files)
-        {
-            m_Listener.Start();
-            port = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
-            Task.Run(async () =>
-            {
-                while (true)
-                {
-                    TcpClient client;
-                    try { client = await m_Listener.AcceptTcpClientAsync(); } catch (Exception) { return; }
-                    using (client)
-                    using (NetworkStream stream = client.GetStream())
-                    {
-                        StreamReader reader = new StreamReader(stream);
-                        string path = reader.ReadLine().Split(' ')[1];
-                        while (reader.ReadLine() != "") { }
-                        byte[] body;
-                        string status = files.TryGetValue(path, out body) ? "200 OK" : "404 Not Found";
-                        body = body ?? new byte[0];
-                        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
-                        stream.Write(head, 0, head.Length);
-                        stream.Write(body, 0, body.Length);
-                    }
-                }
-            });
-        }
-
-        public void Dispose() { m_Listener.Stop(); }
     }
 }
