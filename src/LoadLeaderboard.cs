@@ -173,9 +173,7 @@ public class LoadLeaderboard : UIController
         {
             for (int i = 0; i < listTableLeaderboard.listItemsLeadboard.Count; i++)
             {
-                // Matches the row index to the tab index, so only a local-player row whose
-                // position equals the current tab is updated.
-                if (listTableLeaderboard.listItemsLeadboard[i].isMyPlayer && m_Currenttab == i)
+                if (listTableLeaderboard.listItemsLeadboard[i].isMyPlayer)
                 {
                     listTableLeaderboard.listItemsLeadboard[i].avatar.sprite = ava;
                 }
@@ -192,7 +190,7 @@ public class LoadLeaderboard : UIController
         {
             for (int i = 0; i < listTableLeaderboard.listItemsLeadboard.Count; i++)
             {
-                if (listTableLeaderboard.listItemsLeadboard[i].isMyPlayer && m_Currenttab == i)
+                if (listTableLeaderboard.listItemsLeadboard[i].isMyPlayer)
                 {
                     listTableLeaderboard.listItemsLeadboard[i].textName.text = name;
                 }
@@ -336,6 +334,7 @@ public class LoadLeaderboard : UIController
 
             //Check if local player in Top10
             list[i].backgroundColor.color = backgroundItemColor[data.listItemData[i].orderIndex % 2];
+            list[i].isMyPlayer = false;
 
             if (data.listItemData[i].playfabID.Equals(PlayFabController.Instance.accountCustomID))
             {
@@ -345,8 +344,8 @@ public class LoadLeaderboard : UIController
 
                 list[i].isMyPlayer = true;
 
-                // Shows the local name in place of the cached one, so a rename appears before the
-                // server refreshes.
+                // Shows the local name and avatar in place of the cached ones, so a change appears
+                // before the server refreshes.
                 list[i].textName.text = PlayFabController.Instance.GetNamePlayer();
                 list[i].avatar.sprite = PlayFabController.Instance.GetAvatarPlayer();
 

@@ -125,7 +125,7 @@ public class TournamentController : TSingleton<TournamentController>
             }
         }
         int countAvatar = AvatarCount();
-        int myAvatar = Mathf.Clamp(GetMyAvatar(), 0, countAvatar - 1);
+        int myAvatar = GetMyAvatar();
         int myIndex = Random.Range(0, GROUP_SIZE[0]);
         foreach (PlayerBaseData player in data.groupPlayersData[0].playerData) {
             player.idAvatar = Random.Range(0, countAvatar);
@@ -159,7 +159,6 @@ public class TournamentController : TSingleton<TournamentController>
     /// </summary>
     public void SetLevelCPUData(int level)
     {
-        level = Mathf.Clamp(level, 0, 2);
         ObscuredPrefs.SetInt("LevelBot", level * 3 + Random.Range(0, 3));
     }
 
@@ -169,9 +168,8 @@ public class TournamentController : TSingleton<TournamentController>
     public int GetCoinRecieveTournament()
     {
         PlayerData data = LoadData();
-        DataCommon dataCommon = Singleton<DataCommon>.s_Instance;
-        if (data == null || dataCommon == null || dataCommon.rewardTournament == null || dataCommon.rewardTournament.Count == 0) return 0;
-        List<int> reward = dataCommon.rewardTournament;
+        if (data == null) return 0;
+        List<int> reward = Singleton<DataCommon>.s_Instance.rewardTournament;
         int stage = 0;
         for (int g = 0; g < GROUP_SIZE.Length; g++) {
             if (FindMyPlayer(data.groupPlayersData[g]) >= 0) {
@@ -257,13 +255,7 @@ public class TournamentController : TSingleton<TournamentController>
 
     PlayerData LoadData()
     {
-        PlayerData data = JsonUtility.FromJson<PlayerData>(ObscuredPrefs.GetString(KEY_DATA));
-        if (data == null || data.groupPlayersData == null || data.groupPlayersData.Length < GROUP_SIZE.Length) return null;
-        for (int g = 0; g < GROUP_SIZE.Length; g++) {
-            GroupPlayerData group = data.groupPlayersData[g];
-            if (group == null || group.playerData == null || group.playerData.Length != GROUP_SIZE[g]) return null;
-        }
-        return data;
+        return JsonUtility.FromJson<PlayerData>(ObscuredPrefs.GetString(KEY_DATA));
     }
 
     int FindMyPlayer(GroupPlayerData group)
@@ -276,15 +268,13 @@ public class TournamentController : TSingleton<TournamentController>
 
     int AvatarCount()
     {
-        DataCommon dataCommon = Singleton<DataCommon>.s_Instance;
-        if (dataCommon == null || dataCommon.listAvatar == null || dataCommon.listAvatar.Length == 0) return 1;
-        return dataCommon.listAvatar.Length;
+        return Singleton<DataCommon>.s_Instance.listAvatar.Length;
     }
 
     int GetMyAvatar()
     {
         PlayFabUserData user = JsonUtility.FromJson<PlayFabUserData>(ObscuredPrefs.GetString("LOCAL_USER_DATA"));
-        if (user == null || user.userPublisherData == null) return 0;
+        if (user == null) return 0;
         return user.userPublisherData.idAvatar;
     }
 }

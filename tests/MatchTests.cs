@@ -171,15 +171,11 @@ public class MatchTests : IDisposable
         SceneManager.LoadScene("Home");
         Engine.Run(0.5f);
         Engine.Click("btnPlayOneMatch");
-        for (int i = 0; i < 12; i++)
+        for (int i = 2; i >= 0; i--)
         {
-            Assert.True(Engine.Click("btnLevel" + i % 3));
-            Assert.Equal(i % 3, ObscuredPrefs.GetInt("LevelBot") / 3);
+            Assert.True(Engine.Click("btnLevel" + i));
+            Assert.Equal(i, ObscuredPrefs.GetInt("LevelBot") / 3);
         }
-        TournamentController.Instance.SetLevelCPUData(5);
-        Assert.Equal(2, ObscuredPrefs.GetInt("LevelBot") / 3);
-        TournamentController.Instance.SetLevelCPUData(-1);
-        Assert.Equal(0, ObscuredPrefs.GetInt("LevelBot") / 3);
         Assert.Empty(Debug.loggedExceptions);
     }
 

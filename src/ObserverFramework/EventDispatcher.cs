@@ -111,14 +111,6 @@ namespace ObserverFramework
             EventDispatcher.Instance.RegisterListener(eventID, callback);
         }
 
-        public static void RemoveListener(this MonoBehaviour listener, EventID eventID, Action<object> callback)
-        {
-            if (EventDispatcher.HasInstance())
-            {
-                EventDispatcher.Instance.RemoveListener(eventID, callback);
-            }
-        }
-
         public static void PostEvent(this MonoBehaviour sender, EventID eventID, object param = null)
         {
             EventDispatcher.Instance.PostEvent(eventID, param);

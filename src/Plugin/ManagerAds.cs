@@ -17,9 +17,6 @@ namespace Plugin
         public string placementBanner = "banner";
         public string placementInterstitial = "video";
 
-        [HideInInspector]
-        public bool isBannerShowing;
-
         protected override void Awake()
         {
             base.Awake();
@@ -39,13 +36,11 @@ namespace Plugin
 
         public void ShowBanner()
         {
-            isBannerShowing = true;
             Advertisement.Banner.Show(placementBanner);
         }
 
         public void HideBanner()
         {
-            isBannerShowing = false;
             Advertisement.Banner.Hide();
         }
 
