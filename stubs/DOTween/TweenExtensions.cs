@@ -24,6 +24,5 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static void Kill(this Tween t, bool complete = false) => t.KillTween(complete);
-        public static void Complete(this Tween t) { if (t.active && t.loops >= 0 && !t.isComplete) t.Goto(t.FullDuration); }
     }
 }

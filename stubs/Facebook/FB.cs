@@ -17,7 +17,7 @@ namespace Facebook.Unity
         /// <summary>Every photo posted to "me/photos".</summary>
         public static readonly List<PostedPhoto> postedPhotos = new List<PostedPhoto>();
         /// <summary>Every link shared, as "url | title | description".</summary>
-        public static readonly List<string> sharedLinks = new List<string>();
+        private static readonly List<string> sharedLinks = new List<string>();
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;

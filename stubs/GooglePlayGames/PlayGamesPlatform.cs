@@ -6,7 +6,6 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : Local
     {
-        public static bool DebugLogEnabled;
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
         /// <summary>Makes Social go through Play Games.</summary>

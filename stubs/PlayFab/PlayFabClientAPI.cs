@@ -13,8 +13,6 @@ namespace PlayFab
         public int HttpCode;
         public PlayFabErrorCode Error;
         public string ErrorMessage;
-
-        public string GenerateErrorReport() => "/Client: " + Error + " (" + HttpCode + "): " + ErrorMessage;
     }
 
     public static class PlayFabSettings

@@ -6,10 +6,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string m_Name;
-        internal float m_Time, m_Length;
 
         public bool IsName(string name) { return m_Name != null && (name == m_Name || name == "Base Layer." + m_Name); }
-        public float normalizedTime { get { return m_Length > 0f ? m_Time / m_Length : 0f; } }
     }
 
     /// <summary>
@@ -60,7 +58,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return m_Current == null ? default(AnimatorStateInfo) : new AnimatorStateInfo { m_Name = m_Current.name, m_Time = m_Time, m_Length = m_Current.length };
+            return m_Current == null ? default(AnimatorStateInfo) : new AnimatorStateInfo { m_Name = m_Current.name };
         }
 
         void Begin(State s, float time)

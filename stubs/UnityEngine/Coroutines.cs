@@ -46,7 +46,6 @@ namespace UnityEngine
     {
         internal bool m_Done;
         public bool isDone => m_Done;
-        public float progress => m_Done ? 1f : 0.9f;
     }
 
     /// <summary>A running coroutine; yielding it waits until it ends.</summary>

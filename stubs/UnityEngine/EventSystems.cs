@@ -9,10 +9,6 @@ namespace UnityEngine.EventSystems
 
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-
     /// <summary>Base of the UI components; Unity's messages as overridable methods.</summary>
     public abstract class UIBehaviour : MonoBehaviour
     {
@@ -50,12 +46,8 @@ namespace UnityEngine.EventSystems
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public int pointerId;
         public Vector2 position;
-        public Vector2 pressPosition;
-        public int clickCount = 1;
         public InputButton button;
-        public GameObject pointerPress;
     }
 
     public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4 }

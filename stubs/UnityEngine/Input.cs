@@ -15,7 +15,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
         static readonly List<KeyValuePair<KeyCode, bool>> s_Changes = new List<KeyValuePair<KeyCode, bool>>();
 
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         /// <summary>True only in the frame the key went down.</summary>
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         /// <summary>True only in the frame the key went up.</summary>

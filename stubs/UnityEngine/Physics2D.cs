@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public enum ForceMode2D { Force = 0, Impulse = 1 }
 
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-
     [System.Flags]
     public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezeAll = 7 }
 
@@ -42,32 +40,23 @@ namespace UnityEngine
         public Vector2 normal;
         /// <summary>The incoming collider.</summary>
         public Collider2D collider;
-        public Collider2D otherCollider;
     }
 
-    /// <summary>What the receiver of OnCollisionEnter2D/Exit2D is told; `collider` is the incoming one, `otherCollider` the receiver's.</summary>
+    /// <summary>What the receiver of OnCollisionEnter2D/Exit2D is told; `collider` is the incoming one.</summary>
     public class Collision2D
     {
-        internal Collision2D(Collider2D incoming, Collider2D self, ContactPoint2D contact, Vector2 relativeVelocity)
+        internal Collision2D(Collider2D incoming, ContactPoint2D contact)
         {
-            collider = incoming; otherCollider = self;
-            rigidbody = incoming.m_Body; otherRigidbody = self.m_Body;
+            collider = incoming;
+            rigidbody = incoming.m_Body;
             contacts = new[] { contact };
-            this.relativeVelocity = relativeVelocity;
         }
 
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
         public Rigidbody2D rigidbody { get; }
-        public Rigidbody2D otherRigidbody { get; }
         public ContactPoint2D[] contacts { get; }
-        public int contactCount { get { return contacts.Length; } }
-        /// <summary>Incoming velocity minus the receiver's, at first touch.</summary>
-        public Vector2 relativeVelocity { get; }
 
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
-
-        public ContactPoint2D GetContact(int index) { return contacts[index]; }
     }
 
     public class Rigidbody2D : Component
@@ -81,8 +70,6 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1f;
         public float mass = 1f;
-        public bool simulated = true;
-        public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public RigidbodyConstraints2D constraints;
         /// <summary>Used by this body's colliders that have no material of their own.</summary>
         public PhysicsMaterial2D sharedMaterial;
@@ -94,12 +81,6 @@ namespace UnityEngine
         private void OnDestroy() { s_All.Remove(this); }
 
         private void Register() { if (!s_All.Contains(this)) s_All.Add(this); }
-
-        public bool isKinematic
-        {
-            get { return bodyType == RigidbodyType2D.Kinematic; }
-            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        }
 
         /// <summary>Setting a non-zero velocity wakes the body.</summary>
         public Vector2 velocity
@@ -128,16 +109,14 @@ namespace UnityEngine
 
         public void WakeUp() { m_Sleeping = false; }
 
-        public bool IsSleeping() { return m_Sleeping; }
-
-        /// <summary>True for an awake dynamic body: the only kind collisions push.</summary>
-        internal bool Movable { get { return bodyType == RigidbodyType2D.Dynamic && !m_Sleeping; } }
+        /// <summary>True for an awake body: the only kind collisions push.</summary>
+        internal bool Movable { get { return !m_Sleeping; } }
 
         internal float InverseMass { get { return Movable && mass > 0f ? 1f / mass : 0f; } }
 
         internal Vector2 PhysicsVelocity
         {
-            get { return bodyType == RigidbodyType2D.Kinematic || Movable ? m_Velocity : Vector2.zero; }
+            get { return Movable ? m_Velocity : Vector2.zero; }
         }
 
         internal void ApplyForce(float dt)
@@ -148,8 +127,8 @@ namespace UnityEngine
 
         internal void Integrate(float dt)
         {
-            if (bodyType == RigidbodyType2D.Static || (bodyType == RigidbodyType2D.Dynamic && m_Sleeping)) return;
-            if (bodyType == RigidbodyType2D.Dynamic) Push(Physics2D.gravity * (gravityScale * dt));
+            if (m_Sleeping) return;
+            Push(Physics2D.gravity * (gravityScale * dt));
             Shift(m_Velocity * dt);
         }
 
@@ -181,7 +160,6 @@ namespace UnityEngine
         /// <summary>The body found for this step.</summary>
         internal Rigidbody2D m_Body;
 
-        public bool isTrigger;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
 
@@ -261,7 +239,7 @@ namespace UnityEngine
         private sealed class Contact
         {
             public Collider2D a, b;
-            public Vector2 point, normal, relativeVelocity;
+            public Vector2 point, normal;
         }
 
         private static readonly int[] s_IgnoreMasks = new int[32];
@@ -277,7 +255,7 @@ namespace UnityEngine
             else { s_IgnoreMasks[layer1] &= ~(1 << layer2); s_IgnoreMasks[layer2] &= ~(1 << layer1); }
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+        private static bool GetIgnoreLayerCollision(int layer1, int layer2)
         {
             return layer1 >= 0 && layer1 < 32 && layer2 >= 0 && layer2 < 32 && (s_IgnoreMasks[layer1] & (1 << layer2)) != 0;
         }
@@ -288,13 +266,13 @@ namespace UnityEngine
             if (dt <= 0f) return;
             Rigidbody2D.s_All.RemoveAll(r => r == null);
             Collider2D.s_All.RemoveAll(c => c == null);
-            List<Rigidbody2D> bodies = Rigidbody2D.s_All.FindAll(r => r.simulated && r.gameObject.activeInHierarchy);
+            List<Rigidbody2D> bodies = Rigidbody2D.s_All.FindAll(r => r.gameObject.activeInHierarchy);
             List<Collider2D> colliders = new List<Collider2D>();
             foreach (Collider2D c in Collider2D.s_All)
             {
                 if (!c.enabled || !c.gameObject.activeInHierarchy) continue;
                 c.m_Body = c.attachedRigidbody;
-                if (c.m_Body == null || c.m_Body.simulated) colliders.Add(c);
+                colliders.Add(c);
             }
 
             float maxSpeed = 0f;
@@ -330,10 +308,10 @@ namespace UnityEngine
         {
             Rigidbody2D ra = a.m_Body, rb = b.m_Body;
             if (ra != null && ReferenceEquals(ra, rb)) return;
-            if (a.isTrigger || b.isTrigger || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) return;
+            if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) return;
             if ((ra == null || !ra.Movable) && (rb == null || !rb.Movable))
             {
-                // Neither side moves (static, kinematic or asleep): a touch stays as it was.
+                // Neither side moves (no body, or asleep): a touch stays as it was.
                 Contact kept = Find(s_Previous, a, b);
                 if (kept != null && Find(s_Touching, a, b) == null) s_Touching.Add(kept);
                 return;
@@ -346,7 +324,7 @@ namespace UnityEngine
             Vector2 va = ra != null ? ra.PhysicsVelocity : Vector2.zero;
             Vector2 vb = rb != null ? rb.PhysicsVelocity : Vector2.zero;
             if (Find(s_Touching, a, b) == null)
-                s_Touching.Add(new Contact { a = a, b = b, point = point, normal = n, relativeVelocity = vb - va });
+                s_Touching.Add(new Contact { a = a, b = b, point = point, normal = n });
             if (depth <= 0f) return;
 
             float ia = ra != null ? ra.InverseMass : 0f, ib = rb != null ? rb.InverseMass : 0f;
@@ -443,14 +421,14 @@ namespace UnityEngine
         /// <summary>Tells the game objects of each still-existing side (the collider's and its body's).</summary>
         private static void Send(string message, Contact c)
         {
-            Notify(message, c.b, c.a, c.point, -c.normal, c.relativeVelocity);
-            Notify(message, c.a, c.b, c.point, c.normal, -c.relativeVelocity);
+            Notify(message, c.b, c.a, c.point, -c.normal);
+            Notify(message, c.a, c.b, c.point, c.normal);
         }
 
-        private static void Notify(string message, Collider2D incoming, Collider2D self, Vector2 point, Vector2 normal, Vector2 relativeVelocity)
+        private static void Notify(string message, Collider2D incoming, Collider2D self, Vector2 point, Vector2 normal)
         {
             if (self == null || incoming == null) return;
-            Collision2D collision = new Collision2D(incoming, self, new ContactPoint2D { point = point, normal = normal, collider = incoming, otherCollider = self }, relativeVelocity);
+            Collision2D collision = new Collision2D(incoming, new ContactPoint2D { point = point, normal = normal, collider = incoming });
             GameObject go = self.gameObject;
             go.SendMessage(message, collision);
             if (self.m_Body != null && self.m_Body.gameObject != go) self.m_Body.gameObject.SendMessage(message, collision);

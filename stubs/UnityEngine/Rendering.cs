@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     /// <summary>Holds the geometry a Graphic last pushed.</summary>
@@ -20,8 +19,6 @@ namespace UnityEngine
         public bool cull { get; set; }
 
         public void SetMesh(Mesh mesh) { m_Mesh = mesh; }
-
-        public Mesh GetMesh() { return m_Mesh; }
 
         public void Clear() { m_Mesh = null; }
     }
@@ -42,8 +39,6 @@ namespace UnityEngine
         public Color32[] colors32 { get; set; } = new Color32[0];
         public int[] triangles { get; set; } = new int[0];
 
-        public int vertexCount { get { return vertices.Length; } }
-
         public void Clear()
         {
             vertices = new Vector3[0];
@@ -63,10 +58,6 @@ namespace UnityEngine.UI
         private readonly List<Color32> m_Colors = new List<Color32>();
         private readonly List<Vector2> m_Uvs = new List<Vector2>();
         private readonly List<int> m_Indices = new List<int>();
-
-        public int currentVertCount { get { return m_Positions.Count; } }
-
-        public int currentIndexCount { get { return m_Indices.Count; } }
 
         public void Clear()
         {

@@ -12,10 +12,7 @@ namespace UnityEngine
         public static float time => (float)(s_InFixed ? s_FixedTime : s_Time);
         /// <summary>Scaled frame time; inside FixedUpdate it is fixedDeltaTime.</summary>
         public static float deltaTime => s_InFixed ? fixedDeltaTime : s_Delta;
-        public static float unscaledTime => (float)s_Unscaled;
         public static float unscaledDeltaTime => frameCount > 0 ? k_FrameStep : 0f;
-        /// <summary>The frames' unscaled time, so runs are fast and repeatable.</summary>
-        public static float realtimeSinceStartup => (float)s_Unscaled;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
         public static float timeScale { get => s_Scale; set => s_Scale = value < 0f ? 0f : value; }

@@ -20,8 +20,6 @@ namespace UnityEngine.UI
         private CanvasRenderer m_CanvasRenderer;
         private Mesh m_Mesh;
 
-        public bool raycastTarget = true;
-
         public virtual Color color { get { return m_Color; } set { m_Color = value; SetVerticesDirty(); } }
 
         public static Material defaultGraphicMaterial
@@ -55,8 +53,6 @@ namespace UnityEngine.UI
         {
             get { return transform as RectTransform ?? GetComponent<RectTransform>(); }
         }
-
-        public virtual void SetAllDirty() { RebuildNow(); }
 
         public virtual void SetVerticesDirty() { RebuildNow(); }
 
@@ -96,10 +92,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable = true;
-    }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
@@ -136,8 +129,6 @@ namespace UnityEngine.UI
     {
         private string m_Text = "";
 
-        public int fontSize = 14;
-
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 
@@ -154,8 +145,6 @@ namespace UnityEngine.UI
             get { return targetGraphic as Image ?? GetComponent<Image>(); }
             set { targetGraphic = value; }
         }
-
-        public virtual bool IsInteractable() { return interactable; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -167,7 +156,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable()) onClick.Invoke();
+            if (IsActive() && interactable) onClick.Invoke();
         }
     }
 
@@ -176,22 +165,19 @@ namespace UnityEngine.UI
         [System.Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
-        private float m_MinValue;
         private float m_MaxValue = 1f;
         private float m_Value;
 
         public SliderEvent onValueChanged = new SliderEvent();
 
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
-
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
 
-        /// <summary>Clamped to [minValue, maxValue]; a change fires onValueChanged.</summary>
+        /// <summary>Clamped to [0, maxValue]; a change fires onValueChanged.</summary>
         public float value { get { return m_Value; } set { Set(value); } }
 
         private void Set(float input)
         {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            float v = Mathf.Clamp(input, 0f, m_MaxValue);
             if (v == m_Value) return;
             m_Value = v;
             onValueChanged.Invoke(v);
@@ -213,7 +199,7 @@ namespace UnityEngine.UI
         /// <summary>A tap flips isOn.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable()) isOn = !isOn;
+            if (IsActive() && interactable) isOn = !isOn;
         }
     }
 
