@@ -27,13 +27,6 @@ public class ItemSkillBase : MonoBehaviour, IPointerClickHandler
         if (imageIcon != null) imageIcon.sprite = icon;
         if (textName != null) textName.text = nameSkill;
         imageChoose.gameObject.SetActive(false);
-        // A copy would keep listeners bound to the template, so a button on the item is wired anew.
-        Button button = GetComponent<Button>();
-        if (button != null)
-        {
-            button.onClick.RemoveAllListeners();
-            button.onClick.AddListener(ChooseItem);
-        }
         UpdateDataItem();
     }
 

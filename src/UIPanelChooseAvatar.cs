@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Avatar picker: one ItemChangeAvatar per avatar of DataCommon.listAvatar, copied from itemAvatar
@@ -40,13 +39,6 @@ public class UIPanelChooseAvatar : UIController
                 item.transform.localPosition = Vector3.zero;
                 // Named by index so a host or test can tap a given avatar.
                 item.gameObject.name = "Avatar" + i;
-                // A copy would keep listeners bound to the template, so its button is wired anew.
-                Button button = item.GetComponent<Button>();
-                if (button != null)
-                {
-                    button.onClick.RemoveAllListeners();
-                    button.onClick.AddListener(item.ChooseAvatar);
-                }
                 listIconAvatar.Add(item);
             }
 

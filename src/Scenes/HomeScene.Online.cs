@@ -94,16 +94,9 @@ public static partial class HomeScene
         SceneTools.Button("btnBackUp", panel, () => PlayFabController.Instance.SetUpToBackUp());
         SceneTools.Button("btnRestore", panel, () => PlayFabController.Instance.GetDataRestore());
 
-        PanelShowAvatar chooser = SceneTools.Add<PanelShowAvatar>("panelChooseAvatar", canvas, false);
+        PanelShowAvatar chooser = BuildAvatarChooser(canvas, false);
         info.panelChooseAvatar = chooser;
-        chooser.content = SceneTools.Obj("content", chooser.transform).transform;
         SceneTools.Button("btnCloseChooseAvatar", chooser.transform, chooser.ClosePanel);
-
-        GameObject item = new GameObject("itemAvatar").MarkAsPrefab();
-        chooser.itemAvatar = item.AddComponent<ItemChangeAvatar>();
-        chooser.itemAvatar.avatar = item.AddComponent<Image>();
-        item.AddComponent<Button>();
-        chooser.itemAvatar.effect = SceneTools.Picture("effect", item.transform).gameObject;
         return info;
     }
 }

@@ -171,14 +171,7 @@ public static partial class HomeScene
         login.avatar = SceneTools.Picture("avatar", form);
         login.btnChangeAvatar = login.avatar.gameObject.AddComponent<Button>();
 
-        PanelShowAvatar chooser = SceneTools.Add<PanelShowAvatar>("panelChooseAvatar", form);
-        login.panelChooseAvatar = chooser;
-        chooser.content = SceneTools.Obj("contentAvatar", chooser.transform).transform;
-        Button cell = SceneTools.Button("itemAvatar", chooser.content);
-        cell.gameObject.SetActive(false);
-        chooser.itemAvatar = cell.gameObject.AddComponent<ItemChangeAvatar>();
-        chooser.itemAvatar.avatar = cell.image;
-        chooser.itemAvatar.effect = SceneTools.Picture("effect", cell.transform).gameObject;
+        login.panelChooseAvatar = BuildAvatarChooser(form, true);
 
         login.iconSNS = new Sprite[GameConfig.TEXT_SNS.Length];
         for (int i = 0; i < login.iconSNS.Length; i++)
@@ -189,5 +182,21 @@ public static partial class HomeScene
 
         login.btnSubmit = SceneTools.Button("btnSubmit", form);
         return login;
+    }
+
+    /// <summary>
+    /// An avatar picker (the login form's and the profile's): its grid is copied from the prefab
+    /// cell, one per avatar, when it starts.
+    /// </summary>
+    static PanelShowAvatar BuildAvatarChooser(Transform parent, bool active)
+    {
+        PanelShowAvatar chooser = SceneTools.Add<PanelShowAvatar>("panelChooseAvatar", parent, active);
+        chooser.content = SceneTools.Obj("contentAvatar", chooser.transform).transform;
+        GameObject cell = new GameObject("itemAvatar").MarkAsPrefab();
+        chooser.itemAvatar = cell.AddComponent<ItemChangeAvatar>();
+        chooser.itemAvatar.avatar = cell.AddComponent<Image>();
+        cell.AddComponent<Button>().onClick.AddListener(chooser.itemAvatar.ChooseAvatar);
+        chooser.itemAvatar.effect = SceneTools.Picture("effect", cell.transform).gameObject;
+        return chooser;
     }
 }
