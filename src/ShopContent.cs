@@ -94,7 +94,7 @@ public class ShopContent : MonoBehaviour
     void FillTab(int tab)
     {
         ElementType type = types[tab];
-        ICategory category = GetCategory(type);
+        ISkinManager category = GetCategory(type);
         List<ShopItemInfo> cells = listItemShop[tab].itemShop;
 
         for (int i = 0; i < category.Length; i++)
@@ -137,7 +137,7 @@ public class ShopContent : MonoBehaviour
     /// <summary>
     /// Skills are never worn, so no skill shows as used.
     /// </summary>
-    bool IsUsed(ElementType type, ICategory category, int index)
+    bool IsUsed(ElementType type, ISkinManager category, int index)
     {
         return type != ElementType.Skill && category.CurrentIndex == index;
     }
@@ -186,7 +186,7 @@ public class ShopContent : MonoBehaviour
     /// </summary>
     void Use(ElementType type, int index)
     {
-        ICategory category = GetCategory(type);
+        ISkinManager category = GetCategory(type);
         if (type == ElementType.Skill || !category.GetData(index).IsUnlocked) return;
 
         category.CurrentIndex = index;
@@ -245,7 +245,7 @@ public class ShopContent : MonoBehaviour
     /// </summary>
     void Remove(ElementType type, int index)
     {
-        ICategory category = GetCategory(type);
+        ISkinManager category = GetCategory(type);
         if ((type == ElementType.Hat || type == ElementType.Glass) && category.CurrentIndex == index)
         {
             category.CurrentIndex = -1;
@@ -255,38 +255,18 @@ public class ShopContent : MonoBehaviour
     #endregion
 
     #region Categories
-    /// <summary>
-    /// The members of a skin manager the shop uses, whatever its item type.
-    /// </summary>
-    interface ICategory
-    {
-        int Length { get; }
-        int CurrentIndex { get; set; }
-        Data GetData(int index);
-    }
-
-    class Category<TData> : ICategory where TData : Data, new()
-    {
-        SkinManagerBase<TData> m_Manager;
-
-        public Category(SkinManagerBase<TData> manager) { m_Manager = manager; }
-        public int Length { get { return m_Manager.Length; } }
-        public int CurrentIndex { get { return m_Manager.CurrentIndex; } set { m_Manager.CurrentIndex = value; } }
-        public Data GetData(int index) { return m_Manager.GetData(index); }
-    }
-
-    static ICategory GetCategory(ElementType type)
+    static ISkinManager GetCategory(ElementType type)
     {
         DataCommon data = Singleton<DataCommon>.s_Instance;
         switch (type)
         {
-            case ElementType.Character: return new Category<HeadData>(data.GetSkinByType<HeadSkinManager>());
-            case ElementType.Shoe: return new Category<ShoeData>(data.GetSkinByType<ShoeSkinManager>());
-            case ElementType.Hat: return new Category<HatData>(data.GetSkinByType<HatSkinManager>());
-            case ElementType.Glass: return new Category<GlassData>(data.GetSkinByType<GlassSkinManager>());
-            case ElementType.Ball: return new Category<BallData>(data.GetSkinByType<BallManager>());
-            case ElementType.Stadium: return new Category<StadiumData>(data.GetSkinByType<StadiumManager>());
-            default: return new Category<SkillData>(data.GetSkinByType<SkillManager>());
+            case ElementType.Character: return data.GetSkinByType<HeadSkinManager>();
+            case ElementType.Shoe: return data.GetSkinByType<ShoeSkinManager>();
+            case ElementType.Hat: return data.GetSkinByType<HatSkinManager>();
+            case ElementType.Glass: return data.GetSkinByType<GlassSkinManager>();
+            case ElementType.Ball: return data.GetSkinByType<BallManager>();
+            case ElementType.Stadium: return data.GetSkinByType<StadiumManager>();
+            default: return data.GetSkinByType<SkillManager>();
         }
     }
     #endregion

@@ -3,10 +3,20 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
+/// The members of a skin manager that the shop uses, whatever its item type.
+/// </summary>
+public interface ISkinManager
+{
+    int Length { get; }
+    int CurrentIndex { get; set; }
+    Data GetData(int index);
+}
+
+/// <summary>
 /// One catalogue of items, a part of DataCommon's GameObject: the items, which one the player
 /// uses (CurrentIndex) and which are unlocked, both saved in ObscuredPrefs under the class name.
 /// </summary>
-public abstract class SkinManagerBase<TData> : MonoBehaviour where TData : Data, new()
+public abstract class SkinManagerBase<TData> : MonoBehaviour, ISkinManager where TData : Data, new()
 {
     [SerializeField] protected List<TData> m_ListData = new List<TData>();
 
@@ -45,6 +55,11 @@ public abstract class SkinManagerBase<TData> : MonoBehaviour where TData : Data,
     {
         List<TData> list = ListData;
         return index >= 0 && index < list.Count ? list[index] : null;
+    }
+
+    Data ISkinManager.GetData(int index)
+    {
+        return GetData(index);
     }
 
     /// <summary>The chosen item, or an empty locked item when none is chosen.</summary>
