@@ -669,7 +669,7 @@ public class PlayFabController : PersistentSingleton<PlayFabController>
         {
             if (result.Data == null || result.Data.Count == 0)
             {
-                SetUpToBackUp();
+                Debug.LogError( "No user data available");
             }
             else
             {
@@ -718,6 +718,7 @@ error =>
 
         currentPlayer = _dataBackUp.currentPlayer;
         SetPlayerDisplayInfo(currentPlayer.userName);
+        UpdateUserData(currentPlayer.userPublisherData.idAvatar);
 
         Singleton<LoadSceneManager>.s_Instance.SaveCoin(_dataBackUp.totalCoin);
 

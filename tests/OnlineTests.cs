@@ -14,6 +14,7 @@ using Object = UnityEngine.Object;
 public class OnlineTests : IDisposable
 {
     static readonly string s_Hosts = "google.com=127.0.0.1:" + new LocalSite().port;
+    readonly float m_GameTime = GameConfig.GAME_TIME;
 
     public OnlineTests()
     {
@@ -25,6 +26,7 @@ public class OnlineTests : IDisposable
     public void Dispose()
     {
         Environment.SetEnvironmentVariable("GAME_WWW_HOSTS", null);
+        GameConfig.GAME_TIME = m_GameTime;
     }
 
     [Fact]
@@ -120,8 +122,40 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void TwoWinsInARowReachTheRowAndTheSavedPlayer()
+    {
+        GameConfig.GAME_TIME = 0.5f;
+        SceneManager.LoadScene("Home");
+        Engine.Run(1);
+        foreach (string button in new[] { "btnPlayOneMatch", "btnChooseChar1", "btnOK", "btnLevel0", "btnContinue" })
+        {
+            Assert.True(Engine.Click(button), button);
+            Engine.Frame();
+        }
+        for (int match = 0; match < 2; match++)
+        {
+            GameController game = GameController.s_Instance;
+            for (int i = 0; i < 600 && !game.isGameStart; i++) Engine.Frame();
+            GamePlayUI.s_Instance.textScore[(int)game.playerField].text = "1";
+            // The game asks the board again after 30 s: the second win comes later than that.
+            Engine.Run(match == 0 ? 31f : 2f);
+            Assert.True(Engine.Click(match == 0 ? "btnPlayAgain" : "btnHome"));
+            Engine.Run(1f);
+        }
+        Assert.True(Engine.Click("btnLeaderboard"));
+        Engine.Run(1);
+
+        ItemLeaderboard mine = Shown(Rows()).Find(r => r.isMyPlayer);
+        Assert.Equal(new[] { "2", "2/0" }, new[] { mine.totalScore.text, mine.winLose.text });
+        UserPublisherData saved = JsonUtility.FromJson<PlayFabUserData>(PlayerPrefs.GetString(PlayFabController.KEY_LOCAL_USER_DATA)).userPublisherData;
+        Assert.Equal(new[] { 2, 2 }, new[] { saved.numOfWin, saved.userScore });
+        Assert.Empty(Debug.loggedExceptions);
+    }
+
+    [Fact]
     public void BackupIsRestoredAfterTheLocalDataIsCleared()
     {
+        PlayFabServer.AddAccount(SystemInfo.deviceUniqueIdentifier).SetStatistic("ScoreOneMatch", 10);
         SceneManager.LoadScene("Home");
         Engine.Run(1);
         HeadSkinManager heads = DataCommon.Instance.GetSkinByType<HeadSkinManager>();
@@ -129,22 +163,31 @@ public class OnlineTests : IDisposable
         LoadSceneManager.Instance.SaveCoin(700);
         TournamentController.Instance.CurrentKeyTournament = 1;
 
-        // With no backup yet (no user data at all), a restore makes one.
         OpenProfile();
-        Engine.Click("btnRestore");
-        Engine.Run(0.5f);
-        Assert.Contains("KEY_BACKUP", PlayFabServer.current.data.Keys);
-        Assert.Contains("BackUp success", Engine.Show());
-
         Engine.Type("profileInputName", "Zed");
+        Engine.Click("profileBtnChangeAvatar");
+        Engine.Frame();
+        Engine.Click("Avatar3");
+        Engine.Click("btnCloseChooseAvatar");
         Engine.Click("profileBtnOK");
         Engine.Run(0.5f);
         Engine.Click("buttonChangeInfo");
         Engine.Frame();
         Engine.Click("btnBackUp");
         Engine.Run(0.5f);
+        Assert.Contains("BackUp success", Engine.Show());
         Assert.Contains("\"userName\":\"Zed\"", PlayFabServer.current.data["KEY_BACKUP"].Value);
 
+        // Coins, name and avatar change after the backup, then the local data is lost.
+        LoadSceneManager.Instance.SaveCoin(5);
+        Engine.Type("profileInputName", "Max");
+        Engine.Click("profileBtnChangeAvatar");
+        Engine.Frame();
+        Engine.Click("Avatar6");
+        Engine.Click("btnCloseChooseAvatar");
+        Engine.Click("profileBtnOK");
+        Engine.Run(0.5f);
+        Assert.Equal("Max", PlayFabServer.current.displayName);
         PlayerPrefs.DeleteAll();
         Restart();
         SceneManager.LoadScene("Home");
@@ -161,6 +204,12 @@ public class OnlineTests : IDisposable
         Assert.True(DataCommon.Instance.GetSkinByType<HeadSkinManager>().GetData(6).IsUnlocked);
         Assert.Equal(1, TournamentController.Instance.CurrentKeyTournament);
         Assert.Equal("Zed", PlayFabServer.current.displayName);
+        // More than 30 s later the leaderboard asks the server again, the player's public info too.
+        Engine.Run(30);
+        Assert.True(Engine.Click("btnLeaderboard"));
+        Engine.Run(1);
+        Assert.Equal("Avatar3", Shown(Rows()).Find(r => r.isMyPlayer).avatar.sprite.name);
+        Assert.Equal(3, PlayFabController.s_Instance.currentPlayer.userPublisherData.idAvatar);
         Assert.Empty(Debug.loggedExceptions);
     }
 

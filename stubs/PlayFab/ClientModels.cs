@@ -1,5 +1,4 @@
 // Stand-in for PlayFab's client models (PlayFab.ClientModels): the requests and results the game sends and reads.
-using System;
 using System.Collections.Generic;
 
 namespace PlayFab.ClientModels
@@ -15,7 +14,7 @@ namespace PlayFab.ClientModels
         public bool? CreateAccount;
         public GetPlayerCombinedInfoRequestParams InfoRequestParameters;
     }
-    public class LoginResult { public string PlayFabId, SessionTicket; public bool NewlyCreated; }
+    public class LoginResult { public string PlayFabId; }
 
     public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
     public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
@@ -37,9 +36,9 @@ namespace PlayFab.ClientModels
     public class GetLeaderboardAroundPlayerRequest { public string StatisticName, PlayFabId; public int? MaxResultsCount; }
     public class GetLeaderboardAroundPlayerResult { public List<PlayerLeaderboardEntry> Leaderboard; }
 
-    public class UserDataRecord { public string Value; public DateTime LastUpdated; public UserDataPermission? Permission; }
+    public class UserDataRecord { public string Value; public UserDataPermission? Permission; }
     public class GetUserDataRequest { public string PlayFabId; public List<string> Keys; }
-    public class GetUserDataResult { public Dictionary<string, UserDataRecord> Data; public uint DataVersion; }
-    public class UpdateUserDataRequest { public Dictionary<string, string> Data; public List<string> KeysToRemove; public UserDataPermission? Permission; }
-    public class UpdateUserDataResult { public uint DataVersion; }
+    public class GetUserDataResult { public Dictionary<string, UserDataRecord> Data; }
+    public class UpdateUserDataRequest { public Dictionary<string, string> Data; public UserDataPermission? Permission; }
+    public class UpdateUserDataResult { }
 }

@@ -1,4 +1,4 @@
-// Stand-in for PlayFab's client SDK (PlayFab.PlayFabClientAPI, PlayFabSettings, PlayFabError): calls answered at once by PlayFabServer.
+// Stand-in for PlayFab's client SDK (PlayFab.PlayFabClientAPI, PlayFabSettings, PlayFabError): calls answered by PlayFabServer on a later frame.
 using System;
 using System.Collections.Generic;
 using PlayFab.ClientModels;
@@ -10,7 +10,6 @@ namespace PlayFab
 
     public class PlayFabError
     {
-        public int HttpCode;
         public PlayFabErrorCode Error;
         public string ErrorMessage;
     }
@@ -21,18 +20,32 @@ namespace PlayFab
     }
 
     /// <summary>
-    /// Each call answers through one of its callbacks before it returns (there is no network).
-    /// Calls other than login fail with NotAuthenticated while no account is logged in.
+    /// The server applies each request when it is sent, in order; its callback runs on a later frame, as
+    /// over the network. Calls other than login fail with NotAuthenticated while no account is logged in.
     /// </summary>
     public static class PlayFabClientAPI
     {
         public static bool IsClientLoggedIn() => PlayFabServer.current != null;
 
         /// <summary>Ends the session (the game was closed); the server keeps its accounts.</summary>
-        public static void ForgetAllCredentials() => PlayFabServer.current = null;
+        public static void ForgetAllCredentials()
+        {
+            PlayFabServer.current = null;
+            s_Answers.Clear();
+        }
+
+        static readonly List<Action> s_Answers = new List<Action>();
+
+        /// <summary>Runs the callbacks of the requests sent before this frame (Engine.Frame calls it).</summary>
+        public static void Deliver()
+        {
+            Action[] answers = s_Answers.ToArray();
+            s_Answers.Clear();
+            foreach (Action answer in answers) answer();
+        }
 
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
-            => Answer(resultCallback, errorCallback, false, () => PlayFabServer.Login(request.CustomId, request.CreateAccount == true));
+            => Answer(resultCallback, errorCallback, false, () => PlayFabServer.Login(request.CustomId));
 
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
             => Answer(resultCallback, errorCallback, true, () => PlayFabServer.SetDisplayName(request.DisplayName));
@@ -63,9 +76,9 @@ namespace PlayFab
             => Answer(resultCallback, errorCallback, true, () => PlayFabServer.GetUserData(request.PlayFabId, request.Keys));
 
         public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
-            => Answer(resultCallback, errorCallback, true, () => PlayFabServer.UpdateUserData(request.Data, request.KeysToRemove, request.Permission ?? UserDataPermission.Private));
+            => Answer(resultCallback, errorCallback, true, () => PlayFabServer.UpdateUserData(request.Data, request.Permission ?? UserDataPermission.Private));
 
-        /// <summary>Asks the server and calls one callback; an error thrown by a callback is logged, as the SDK does.</summary>
+        /// <summary>Asks the server now and calls one callback on the next frame; an error thrown by a callback is logged, as the SDK does.</summary>
         static void Answer<T>(Action<T> resultCallback, Action<PlayFabError> errorCallback, bool needsLogin, Func<T> ask)
         {
             T result = default(T);
@@ -77,12 +90,15 @@ namespace PlayFab
                 try { result = ask(); }
                 catch (PlayFabServer.Refusal refusal) { error = refusal.error; }
             }
-            try
+            s_Answers.Add(() =>
             {
-                if (error == null) resultCallback?.Invoke(result);
-                else errorCallback?.Invoke(error);
-            }
-            catch (Exception e) { Debug.LogException(e); }
+                try
+                {
+                    if (error == null) resultCallback?.Invoke(result);
+                    else errorCallback?.Invoke(error);
+                }
+                catch (Exception e) { Debug.LogException(e); }
+            });
         }
     }
 }

@@ -59,17 +59,14 @@ namespace PlayFab
             return account;
         }
 
-        internal static PlayFabError Error(PlayFabErrorCode code, string message)
-            => new PlayFabError { Error = code, ErrorMessage = message, HttpCode = code == PlayFabErrorCode.ServiceUnavailable ? 503 : 400 };
+        internal static PlayFabError Error(PlayFabErrorCode code, string message) => new PlayFabError { Error = code, ErrorMessage = message };
 
-        internal static LoginResult Login(string customId, bool createAccount)
+        /// <summary>Logs in to the account with that custom id, made on the first login (the game asks CreateAccount).</summary>
+        internal static LoginResult Login(string customId)
         {
             if (string.IsNullOrEmpty(customId)) throw new Refusal(PlayFabErrorCode.InvalidParams, "CustomId is required");
-            Account account = accounts.Find(a => a.customId == customId);
-            bool created = account == null;
-            if (created && !createAccount) throw new Refusal(PlayFabErrorCode.AccountNotFound, "User not found");
-            current = account ?? AddAccount(customId);
-            return new LoginResult { PlayFabId = current.playFabId, SessionTicket = current.playFabId + "-" + (++s_Clock), NewlyCreated = created };
+            current = accounts.Find(a => a.customId == customId) ?? AddAccount(customId);
+            return new LoginResult { PlayFabId = current.playFabId };
         }
 
         /// <summary>3 to 25 characters, and no other account may hold the name (in any case).</summary>
@@ -132,22 +129,15 @@ namespace PlayFab
             Account player = Player(playFabId);
             return new GetUserDataResult
             {
-                DataVersion = (uint)s_Clock,
                 Data = player.data.Where(d => (keys == null || keys.Contains(d.Key)) && (player == current || d.Value.Permission == UserDataPermission.Public))
-                    .ToDictionary(d => d.Key, d => new UserDataRecord { Value = d.Value.Value, LastUpdated = d.Value.LastUpdated, Permission = d.Value.Permission })
+                    .ToDictionary(d => d.Key, d => new UserDataRecord { Value = d.Value.Value, Permission = d.Value.Permission })
             };
         }
 
-        /// <summary>A null value removes its key, as KeysToRemove does.</summary>
-        internal static UpdateUserDataResult UpdateUserData(Dictionary<string, string> data, List<string> keysToRemove, UserDataPermission permission)
+        internal static UpdateUserDataResult UpdateUserData(Dictionary<string, string> data, UserDataPermission permission)
         {
-            foreach (KeyValuePair<string, string> each in data ?? new Dictionary<string, string>())
-            {
-                if (each.Value == null) current.data.Remove(each.Key);
-                else current.data[each.Key] = new UserDataRecord { Value = each.Value, LastUpdated = DateTime.UtcNow, Permission = permission };
-            }
-            foreach (string key in keysToRemove ?? new List<string>()) current.data.Remove(key);
-            return new UpdateUserDataResult { DataVersion = (uint)++s_Clock };
+            foreach (KeyValuePair<string, string> each in data) current.data[each.Key] = new UserDataRecord { Value = each.Value, Permission = permission };
+            return new UpdateUserDataResult();
         }
 
         static Account Player(string playFabId)

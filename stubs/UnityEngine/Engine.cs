@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Runs frames of the stand-in engine. A frame: Start of new scripts, fixed steps (FixedUpdate, then
-    /// Physics2D.Step), Update, coroutines, Invoke timers, animators, tweens, end-of-frame coroutines,
+    /// Physics2D.Step), Update, WWW and PlayFab answers, coroutines, Invoke timers, animators, tweens, end-of-frame coroutines,
     /// removal of destroyed objects, pending scene loads.
     /// </summary>
     public static class Engine
@@ -42,6 +42,7 @@ namespace UnityEngine
                 RunStarts();
                 Each(s_Updates, mb => mb.m_Update);
                 WWW.Settle();
+                global::PlayFab.PlayFabClientAPI.Deliver();
                 Coroutines.Pass(false);
                 Coroutines.RunInvokes();
                 foreach (Animator a in s_Animators.ToArray()) if (a.m_OnEnabled) a.Advance(Time.deltaTime);
