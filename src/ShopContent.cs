@@ -182,14 +182,14 @@ public class ShopContent : MonoBehaviour
 
     /// <summary>
     /// Makes an unlocked item the category's current one (saved); the head is also the chosen
-    /// character.
+    /// character. A skill is not worn: its cells are only redrawn.
     /// </summary>
     void Use(ElementType type, int index)
     {
         ISkinManager category = GetCategory(type);
-        if (type == ElementType.Skill || !category.GetData(index).IsUnlocked) return;
+        if (!category.GetData(index).IsUnlocked) return;
 
-        category.CurrentIndex = index;
+        if (type != ElementType.Skill) category.CurrentIndex = index;
         if (type == ElementType.Character)
         {
             GameConfig.SetDataElementSelected(ElementType.Character, index);

@@ -33,7 +33,7 @@ public class ShopTests
     static T Skins<T>() where T : Component => DataCommon.s_Instance.GetSkinByType<T>();
 
     [Fact]
-    public void BuyingAHat_TakesThePrice_AndTheHatIsUnlockedAndWornAfterARestart()
+    public void Buying_TakesThePrice_ASkillShowsUnlockedAtOnce_AndTheHatIsWornAfterARestart()
     {
         Engine.Reset();
         StartHome();
@@ -46,10 +46,20 @@ public class ShopTests
         Assert.Equal(850, Coins);
         Assert.StartsWith("Congratulations", Text("textMessage"));
 
+        // A bought skill's cell shows it unlocked at once.
+        Assert.True(Engine.Click("btnCloseNotification"));
+        Assert.True(Engine.Click("buttonTabSkill"));
+        Engine.Frame();
+        Assert.True(Engine.Click("BuySkill2"));
+        Assert.True(Engine.Click("btnBuyItemShop"));
+        Assert.Equal(550, Coins);
+        Assert.False(Cell("Skill2").iconLock.gameObject.activeSelf);
+        Assert.False(Cell("Skill2").textPrice.gameObject.activeSelf);
+
         Engine.Restart();
         StartHome();
         OpenShop("Hat");
-        Assert.Equal(850, Coins);
+        Assert.Equal(550, Coins);
         Assert.True(Skins<HatSkinManager>().GetData(0).IsUnlocked);
         Assert.Equal("Used", Cell("Hat0").textPrice.text);
         Assert.Equal("Cap", Engine.Find("hat").GetComponent<Image>().sprite.name);
