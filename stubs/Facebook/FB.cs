@@ -1,7 +1,6 @@
 // Stand-in for the Facebook SDK (Facebook.Unity.FB): sign-in succeeds at once as the local profile; posts and shares are printed and kept.
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -40,7 +39,7 @@ namespace Facebook.Unity
 
         public static void LogOut() => AccessToken.CurrentAccessToken = null;
 
-        /// <summary>Answers "me" (name and id of the profile) and a POST to "me/photos" (kept in postedPhotos).</summary>
+        /// <summary>Answers "me" (name and id of the profile) and a POST to "me/photos" (the form's file and "message" field, kept in postedPhotos).</summary>
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, WWWForm formData = null)
         {
             string path = query.Split('?')[0].Trim('/');
@@ -49,7 +48,8 @@ namespace Facebook.Unity
             else if (path == "me" && method == HttpMethod.GET) result = new Result(new Dictionary<string, object> { { "name", UserName }, { "id", UserId } });
             else if (path == "me/photos" && method == HttpMethod.POST)
             {
-                PostedPhoto photo = ReadForm(formData);
+                PostedPhoto photo = new PostedPhoto { image = formData?.file };
+                formData?.fields.TryGetValue("message", out photo.message);
                 postedPhotos.Add(photo);
                 Debug.Log("Facebook: photo posted (" + (photo.image?.Length ?? 0) + " bytes): " + photo.message);
                 result = new Result(new Dictionary<string, object> { { "id", UserId + "_" + postedPhotos.Count } });
@@ -75,21 +75,6 @@ namespace Facebook.Unity
             {
                 { "access_token", token.TokenString }, { "user_id", token.UserId }, { "granted_permissions", string.Join(",", granted) }
             }) { AccessToken = token });
-        }
-
-        /// <summary>The file of the form is the image, its "message" field the text.</summary>
-        static PostedPhoto ReadForm(WWWForm form)
-        {
-            PostedPhoto photo = new PostedPhoto();
-            if (form?.CreateContent() is MultipartFormDataContent parts)
-            {
-                foreach (HttpContent part in parts)
-                {
-                    if (part.Headers.ContentDisposition?.FileName != null) photo.image = part.ReadAsByteArrayAsync().Result;
-                    else if (part.Headers.ContentDisposition?.Name?.Trim('"') == "message") photo.message = part.ReadAsStringAsync().Result;
-                }
-            }
-            return photo;
         }
 
         static string Setting(string name, string defaultValue)

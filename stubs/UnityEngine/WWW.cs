@@ -1,9 +1,7 @@
-// Stand-in for UnityEngine's WWW and WWWForm (HttpClient to hosts mapped on this machine; file:// read directly).
+// Stand-in for UnityEngine's WWW and WWWForm (HttpClient GETs to hosts mapped on this machine).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -13,7 +11,7 @@ namespace UnityEngine
     /// <summary>
     /// The request runs on a background task. Only hosts named in the setting GAME_WWW_HOSTS
     /// ("name=host:port;...") are reached, at that address over http with the original Host header
-    /// (redirects go through the same map); any other host fails at once, as if offline.
+    /// (redirects are not followed); any other host fails at once, as if offline.
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -33,24 +31,16 @@ namespace UnityEngine
             for (int i = 0; i < 5000 && pendingCount > 0; i++) Thread.Sleep(1);
         }
 
-        public WWW(string url) : this(url, null) { }
-
-        /// <summary>With a form the request is a POST.</summary>
-        public WWW(string url, WWWForm form)
+        public WWW(string url)
         {
             this.url = url;
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) Finish(null, "Malformed URL");
-            else if (uri.IsFile)
-            {
-                try { Finish(File.ReadAllBytes(uri.LocalPath), null); }
-                catch (Exception e) { Finish(null, "Cannot read file: " + e.Message); }
-            }
             else if (MapHost(uri) == null) Finish(null, "Cannot resolve destination host");
             else
             {
                 Interlocked.Increment(ref s_Pending);
-                Task.Run(() => Send(uri, form));
+                Task.Run(() => Send(uri));
             }
         }
 
@@ -97,32 +87,18 @@ namespace UnityEngine
             return null;
         }
 
-        private async Task Send(Uri uri, WWWForm form)
+        private async Task Send(Uri uri)
         {
             try
             {
-                for (int redirects = 0; redirects < 10; redirects++)
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, "http://" + MapHost(uri) + uri.PathAndQuery);
+                request.Headers.Host = uri.Authority;
+                using (HttpResponseMessage response = await s_Client.SendAsync(request))
                 {
-                    string address = MapHost(uri);
-                    if (address == null) { Finish(null, "Cannot resolve destination host"); return; }
-                    HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, "http://" + address + uri.PathAndQuery);
-                    request.Headers.Host = uri.Authority;
-                    if (form != null) request.Content = form.CreateContent();
-                    using (HttpResponseMessage response = await s_Client.SendAsync(request))
-                    {
-                        int code = (int)response.StatusCode;
-                        if (code >= 300 && code < 400 && response.Headers.Location != null)
-                        {
-                            uri = new Uri(uri, response.Headers.Location);
-                            if (code != 307 && code != 308) form = null;
-                            continue;
-                        }
-                        byte[] body = await response.Content.ReadAsByteArrayAsync();
-                        Finish(body, code >= 400 ? code + " " + response.ReasonPhrase : null);
-                        return;
-                    }
+                    int code = (int)response.StatusCode;
+                    byte[] body = await response.Content.ReadAsByteArrayAsync();
+                    Finish(body, code >= 400 ? code + " " + response.ReasonPhrase : null);
                 }
-                Finish(null, "Too many redirects");
             }
             catch (TaskCanceledException) { Finish(null, "Request timeout"); }
             catch (Exception) { Finish(null, "Cannot connect to destination host"); }
@@ -130,34 +106,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Fields are sent url-encoded, or as multipart/form-data once binary data is added.</summary>
+    /// <summary>Keeps its fields and its file; FB.API reads them (the game posts a form only there).</summary>
     public class WWWForm
     {
-        private readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-        private readonly List<(string field, byte[] contents, string fileName, string mimeType)> m_Files = new List<(string, byte[], string, string)>();
-        private readonly string m_Boundary = Guid.NewGuid().ToString("N");
+        internal readonly Dictionary<string, string> fields = new Dictionary<string, string>();
+        internal byte[] file;
 
-        public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty)); }
+        public void AddField(string fieldName, string value) { fields[fieldName] = value ?? string.Empty; }
 
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-        {
-            m_Files.Add((fieldName, contents ?? new byte[0], fileName ?? "file.dat", mimeType ?? "application/octet-stream"));
-        }
-
-        internal HttpContent CreateContent()
-        {
-            if (m_Files.Count == 0) return new FormUrlEncodedContent(m_Fields);
-            MultipartFormDataContent content = new MultipartFormDataContent(m_Boundary);
-            foreach (KeyValuePair<string, string> field in m_Fields) content.Add(new StringContent(field.Value), field.Key);
-            foreach (var file in m_Files)
-            {
-                ByteArrayContent part = new ByteArrayContent(file.contents);
-                part.Headers.ContentType = MediaTypeHeaderValue.Parse(file.mimeType);
-                content.Add(part, file.field, file.fileName);
-            }
-            return content;
-        }
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) { file = contents; }
     }
 }
