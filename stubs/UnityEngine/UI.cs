@@ -4,92 +4,32 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public enum CanvasUpdate { Prelayout = 0, Layout = 1, PostLayout = 2, PreRender = 3, LatePreRender = 4, MaxUpdateValue = 5 }
+    public enum CanvasUpdate { PreRender }
 
     /// <summary>
-    /// Base of the drawn UI elements. There is no deferred canvas update: marking an active graphic
-    /// dirty rebuilds it at once, Rebuild(CanvasUpdate.PreRender) handing the generated mesh to its
-    /// CanvasRenderer.
+    /// Base of the drawn UI elements. Nothing is drawn: the rebuild members are plain, there for
+    /// DragonBones' UnityUGUIDisplay to override.
     /// </summary>
     public abstract class Graphic : UIBehaviour
     {
-        private static Material s_DefaultGraphicMaterial;
+        public virtual Color color { get; set; } = Color.white;
 
-        private Color m_Color = Color.white;
-        private Material m_Material;
-        private CanvasRenderer m_CanvasRenderer;
-        private Mesh m_Mesh;
+        public virtual Material material { get; set; }
 
-        public virtual Color color { get { return m_Color; } set { m_Color = value; SetVerticesDirty(); } }
+        public virtual Texture mainTexture { get { return null; } }
 
-        public static Material defaultGraphicMaterial
-        {
-            get
-            {
-                if (s_DefaultGraphicMaterial == null) s_DefaultGraphicMaterial = new Material { name = "Default UI Material" };
-                return s_DefaultGraphicMaterial;
-            }
-        }
-
-        public virtual Material material
-        {
-            get { return m_Material != null ? m_Material : defaultGraphicMaterial; }
-            set { m_Material = value; SetMaterialDirty(); }
-        }
-
-        public virtual Texture mainTexture { get { return material.mainTexture; } }
-
-        public CanvasRenderer canvasRenderer
-        {
-            get
-            {
-                if (m_CanvasRenderer == null) m_CanvasRenderer = GetComponent<CanvasRenderer>();
-                if (m_CanvasRenderer == null) m_CanvasRenderer = gameObject.AddComponent<CanvasRenderer>();
-                return m_CanvasRenderer;
-            }
-        }
+        public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
 
         public RectTransform rectTransform
         {
             get { return transform as RectTransform ?? GetComponent<RectTransform>(); }
         }
 
-        public virtual void SetVerticesDirty() { RebuildNow(); }
+        public virtual void SetMaterialDirty() { }
 
-        public virtual void SetMaterialDirty() { RebuildNow(); }
+        public virtual void Rebuild(CanvasUpdate update) { }
 
-        private void RebuildNow()
-        {
-            if (IsActive()) Rebuild(CanvasUpdate.PreRender);
-        }
-
-        /// <summary>At PreRender, fills the graphic's mesh from OnPopulateMesh and sets it on the CanvasRenderer.</summary>
-        public virtual void Rebuild(CanvasUpdate update)
-        {
-            if (canvasRenderer.cull || update != CanvasUpdate.PreRender) return;
-            using (VertexHelper vh = new VertexHelper())
-            {
-                OnPopulateMesh(vh);
-                if (m_Mesh == null) m_Mesh = new Mesh { name = "Graphic Mesh" };
-                vh.FillMesh(m_Mesh);
-            }
-            canvasRenderer.SetMesh(m_Mesh);
-        }
-
-        /// <summary>A quad of the RectTransform's size around its position, in the graphic's color.</summary>
-        protected virtual void OnPopulateMesh(VertexHelper vh)
-        {
-            vh.Clear();
-            RectTransform rt = rectTransform;
-            Vector2 h = rt != null ? rt.sizeDelta * 0.5f : Vector2.zero;
-            Color32 c = color;
-            vh.AddVert(new Vector3(-h.x, -h.y, 0f), c, new Vector2(0f, 0f));
-            vh.AddVert(new Vector3(-h.x, h.y, 0f), c, new Vector2(0f, 1f));
-            vh.AddVert(new Vector3(h.x, h.y, 0f), c, new Vector2(1f, 1f));
-            vh.AddVert(new Vector3(h.x, -h.y, 0f), c, new Vector2(1f, 0f));
-            vh.AddTriangle(0, 1, 2);
-            vh.AddTriangle(2, 3, 0);
-        }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -107,8 +47,6 @@ namespace UnityEngine.UI
         /// <summary>Part shown of a Filled image, clamped to [0, 1].</summary>
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 
-        public override Texture mainTexture { get { return sprite != null ? sprite.texture : base.mainTexture; } }
-
         /// <summary>Sizes the RectTransform to the sprite's pixel size (100 pixels per unit on both sides).</summary>
         public void SetNativeSize()
         {
@@ -121,8 +59,6 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-
-        public override Texture mainTexture { get { return texture != null ? texture : base.mainTexture; } }
     }
 
     public class Text : MaskableGraphic
