@@ -76,7 +76,7 @@ namespace UnityEngine
 
         static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
-        internal virtual void CopyFrom(Transform t)
+        internal void CopyFrom(Transform t)
         {
             m_LocalPosition = t.m_LocalPosition;
             m_LocalRotation = t.m_LocalRotation;
@@ -87,20 +87,12 @@ namespace UnityEngine
     /// <summary>The transform of a UI object; anchoredPosition is the local position's x and y.</summary>
     public sealed class RectTransform : Transform
     {
-        public Vector2 sizeDelta;
-
         internal RectTransform() { }
 
         public Vector2 anchoredPosition
         {
             get => new Vector2(m_LocalPosition.x, m_LocalPosition.y);
             set => m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z);
-        }
-
-        internal override void CopyFrom(Transform t)
-        {
-            base.CopyFrom(t);
-            if (t is RectTransform) sizeDelta = ((RectTransform)t).sizeDelta;
         }
     }
 }

@@ -20,11 +20,6 @@ namespace UnityEngine.UI
 
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
 
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform ?? GetComponent<RectTransform>(); }
-        }
-
         public virtual void SetMaterialDirty() { }
 
         public virtual void Rebuild(CanvasUpdate update) { }
@@ -47,13 +42,8 @@ namespace UnityEngine.UI
         /// <summary>Part shown of a Filled image, clamped to [0, 1].</summary>
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 
-        /// <summary>Sizes the RectTransform to the sprite's pixel size (100 pixels per unit on both sides).</summary>
-        public void SetNativeSize()
-        {
-            RectTransform rt = rectTransform;
-            if (sprite == null || rt == null) return;
-            rt.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
-        }
+        /// <summary>Nothing: UI objects have no size in the stand-in.</summary>
+        public void SetNativeSize() { }
     }
 
     public class RawImage : MaskableGraphic
