@@ -19,35 +19,19 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() { return enabled && gameObject != null && gameObject.activeInHierarchy; }
     }
 
-    public class EventSystem : UIBehaviour
-    {
-        /// <summary>The last enabled event system, or null; pointer data may be made without one.</summary>
-        public static EventSystem current { get; set; }
-
-        protected override void OnEnable() { current = this; }
-
-        protected override void OnDisable() { if (current == this) current = null; }
-    }
+    /// <summary>Pointer data may be made without one.</summary>
+    public class EventSystem : UIBehaviour { }
 
     public class BaseEventData
     {
         protected readonly EventSystem m_EventSystem;
 
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-
-        public bool used { get; private set; }
-
-        public void Use() { used = true; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-
-        public Vector2 position;
-        public InputButton button;
     }
 
     public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4 }
