@@ -15,8 +15,6 @@ namespace UnityEngine.Events
 
         protected void Remove(System.Delegate call) { m_Calls.Remove(call); }
 
-        public void RemoveAllListeners() { m_Calls.Clear(); }
-
         protected System.Delegate[] Snapshot() { return m_Calls.ToArray(); }
     }
 
