@@ -145,11 +145,6 @@ namespace UnityEngine
             else s_Timers.Add(new Timer { owner = owner, method = method, due = Time.s_Time + time - 1e-6, repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            foreach (Timer t in s_Timers) if (ReferenceEquals(t.owner, owner) && (method == null || t.method == method)) t.dead = true;
-        }
-
         /// <summary>Calls the Invoke timers that are due (scaled time); repeating ones are set again.</summary>
         internal static void RunInvokes()
         {

@@ -24,14 +24,10 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) { m_Coroutines.FindAll(c => c.m_Routine == routine).ForEach(Coroutines.Stop); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && m_Coroutines.Contains(routine)) Coroutines.Stop(routine); }
         public void StopAllCoroutines() { if (m_Coroutines.Count > 0) Array.ForEach(m_Coroutines.ToArray(), Coroutines.Stop); }
 
-        /// <summary>Calls the named method of this script after time seconds of scaled time.</summary>
-        public void Invoke(string methodName, float time) { Coroutines.AddInvoke(this, methodName, time, 0f); }
+        /// <summary>Calls the named method of this script after time seconds of scaled time, then every repeatRate seconds.</summary>
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Coroutines.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Coroutines.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Coroutines.CancelInvoke(this, methodName); }
     }
 
     /// <summary>A data asset made with CreateInstance.</summary>
