@@ -13,11 +13,6 @@ namespace UnityEngine
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, true) { }
 
-        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool rect, bool root)
         {
             this.name = name;
@@ -35,7 +30,6 @@ namespace UnityEngine
         public bool activeInHierarchy => m_ActiveSelf && !m_Dying && !m_Destroyed
             && (m_Transform.m_Parent == null ? !m_IsAsset : m_Transform.m_Parent.m_GameObject.activeInHierarchy);
         public bool CompareTag(string tag) => this.tag == tag;
-        public static GameObject Find(string name) => Engine.Find(name);
 
         /// <summary>Sends OnEnable/OnDisable (and Awake the first time) down the hierarchy as the active state changes.</summary>
         public void SetActive(bool value)
@@ -99,19 +93,9 @@ namespace UnityEngine
         public Component GetComponent(Type type) => m_Components.Find(type.IsInstanceOfType);
         public T[] GetComponents<T>() => m_Components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
 
+        /// <summary>The first component on this object or its children, depth first; only active objects unless includeInactive.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        /// <summary>Components of this object and its children, depth first; only active objects unless includeInactive.</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            foreach (GameObject go in Engine.Tree(this, !includeInactive)) list.AddRange(go.GetComponents<T>());
-            return list.ToArray();
-        }
+            => Engine.Tree(this, !includeInactive).ConvertAll(go => go.GetComponent<T>()).Find(c => c != null);
 
         /// <summary>Calls the named method (any access level, with none or one parameter) on every component that has it.</summary>
         public void SendMessage(string methodName, object value = null)
