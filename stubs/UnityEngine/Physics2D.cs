@@ -13,8 +13,6 @@ namespace UnityEngine
         /// <summary>The project's layers: Unity's built-in ones, then the game's (Ball 8, Player 9).</summary>
         private static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Ball", "Player" };
 
-        public int value;
-
         /// <summary>The layer's index, -1 for a name not in the table.</summary>
         public static int NameToLayer(string layerName)
         {
@@ -27,19 +25,11 @@ namespace UnityEngine
     {
         public float bounciness;
         public float friction = 0.4f;
-
-        public PhysicsMaterial2D() { }
-
-        public PhysicsMaterial2D(string name) { this.name = name; }
     }
 
     public struct ContactPoint2D
     {
         public Vector2 point;
-        /// <summary>Points from the incoming collider towards the receiver.</summary>
-        public Vector2 normal;
-        /// <summary>The incoming collider.</summary>
-        public Collider2D collider;
     }
 
     /// <summary>What the receiver of OnCollisionEnter2D/Exit2D is told; `collider` is the incoming one.</summary>
@@ -70,6 +60,7 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1f;
         public float mass = 1f;
+        /// <summary>Kept, not applied: the game only freezes rotation, and bodies here do not turn.</summary>
         public RigidbodyConstraints2D constraints;
         /// <summary>Used by this body's colliders that have no material of their own.</summary>
         public PhysicsMaterial2D sharedMaterial;
@@ -132,20 +123,12 @@ namespace UnityEngine
             Shift(m_Velocity * dt);
         }
 
-        internal void Push(Vector2 dv) { m_Velocity = Free(m_Velocity + dv); }
+        internal void Push(Vector2 dv) { m_Velocity += dv; }
 
         internal void Shift(Vector2 d)
         {
-            d = Free(d);
             Vector3 p = transform.position;
             transform.position = new Vector3(p.x + d.x, p.y + d.y, p.z);
-        }
-
-        private Vector2 Free(Vector2 v)
-        {
-            if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0f;
-            if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0f;
-            return v;
         }
     }
 
@@ -239,7 +222,7 @@ namespace UnityEngine
         private sealed class Contact
         {
             public Collider2D a, b;
-            public Vector2 point, normal;
+            public Vector2 point;
         }
 
         private static readonly int[] s_IgnoreMasks = new int[32];
@@ -324,7 +307,7 @@ namespace UnityEngine
             Vector2 va = ra != null ? ra.PhysicsVelocity : Vector2.zero;
             Vector2 vb = rb != null ? rb.PhysicsVelocity : Vector2.zero;
             if (Find(s_Touching, a, b) == null)
-                s_Touching.Add(new Contact { a = a, b = b, point = point, normal = n });
+                s_Touching.Add(new Contact { a = a, b = b, point = point });
             if (depth <= 0f) return;
 
             float ia = ra != null ? ra.InverseMass : 0f, ib = rb != null ? rb.InverseMass : 0f;
@@ -421,14 +404,14 @@ namespace UnityEngine
         /// <summary>Tells the game objects of each still-existing side (the collider's and its body's).</summary>
         private static void Send(string message, Contact c)
         {
-            Notify(message, c.b, c.a, c.point, -c.normal);
-            Notify(message, c.a, c.b, c.point, c.normal);
+            Notify(message, c.b, c.a, c.point);
+            Notify(message, c.a, c.b, c.point);
         }
 
-        private static void Notify(string message, Collider2D incoming, Collider2D self, Vector2 point, Vector2 normal)
+        private static void Notify(string message, Collider2D incoming, Collider2D self, Vector2 point)
         {
             if (self == null || incoming == null) return;
-            Collision2D collision = new Collision2D(incoming, new ContactPoint2D { point = point, normal = normal, collider = incoming });
+            Collision2D collision = new Collision2D(incoming, new ContactPoint2D { point = point });
             GameObject go = self.gameObject;
             go.SendMessage(message, collision);
             if (self.m_Body != null && self.m_Body.gameObject != go) self.m_Body.gameObject.SendMessage(message, collision);
