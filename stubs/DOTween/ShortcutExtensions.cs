@@ -24,12 +24,12 @@ namespace DG.Tweening
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
             => Float(target, () => target.localScale.y, y => { Vector3 v = target.localScale; v.y = y; target.localScale = v; }, endValue, duration);
 
-        /// <summary>Euler angles; Fast takes the short way round, FastBeyond360 turns the whole difference.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-            => Vector(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration, Turn(mode));
+        /// <summary>Euler angles, turning the whole difference (FastBeyond360, the mode the game uses).</summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
+            => Vector(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration, Lerp);
 
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-            => Vector(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration, Turn(mode));
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
+            => Vector(target, () => target.localEulerAngles, v => target.localEulerAngles = v, endValue, duration, Lerp);
 
         /// <summary>Swings the local z angle, fading, and ends where it started.</summary>
         public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90, int vibrato = 10, float randomness = 90, bool fadeOut = true)
@@ -50,13 +50,5 @@ namespace DG.Tweening
             => new TweenerCore<Vector3>(target, getter, setter, endValue, duration, lerp);
 
         static Vector3 Lerp(Vector3 a, Vector3 b, float p) => new Vector3(a.x + (b.x - a.x) * p, a.y + (b.y - a.y) * p, a.z + (b.z - a.z) * p);
-
-        static Func<Vector3, Vector3, float, Vector3> Turn(RotateMode mode)
-        {
-            if (mode == RotateMode.FastBeyond360) return Lerp;
-            return (a, b, p) => Lerp(a, new Vector3(a.x + Short(b.x - a.x), a.y + Short(b.y - a.y), a.z + Short(b.z - a.z)), p);
-        }
-
-        static float Short(float delta) => ((delta % 360 + 540) % 360) - 180;
     }
 }

@@ -13,7 +13,6 @@ namespace DG.Tweening
         internal bool active = true, isIndependentUpdate, autoKill = true, started, isComplete;
         internal float delay, duration, elapsed;
         internal int loops = 1, completedLoops;
-        internal LoopType loopType;
         /// <summary>Tweeners ease out (DOTween's default OutQuad); sequences and shakes run linear.</summary>
         internal bool easeOut;
         internal Sequence sequence;
@@ -45,7 +44,6 @@ namespace DG.Tweening
             bool done = duration <= 0 || (loops >= 0 && t >= duration * loops);
             int loop = done ? Math.Max(loops, 1) : (int)(t / duration);
             float p = done ? 1 : (t - loop * duration) / duration;
-            if (loopType == LoopType.Yoyo && (done ? loop - 1 : loop) % 2 == 1) p = 1 - p;
             Apply(p);
             while (completedLoops < loop)
             {

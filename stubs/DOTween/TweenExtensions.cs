@@ -1,13 +1,12 @@
-// Stand-in for DOTween's settings and control extensions (DG.Tweening.TweenSettingsExtensions, TweenExtensions).
+// Stand-in for DOTween's settings extensions (DG.Tweening.TweenSettingsExtensions).
 namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
     {
         /// <summary>loops -1 repeats forever.</summary>
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
             t.loops = loops == 0 ? 1 : loops;
-            t.loopType = loopType;
             return t;
         }
 
@@ -19,10 +18,5 @@ namespace DG.Tweening
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static Tweener From(this Tweener t) { t.SetFrom(); return t; }
-    }
-
-    public static class TweenExtensions
-    {
-        public static void Kill(this Tween t, bool complete = false) => t.KillTween(complete);
     }
 }
