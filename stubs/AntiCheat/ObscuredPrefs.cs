@@ -6,12 +6,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     public static class ObscuredPrefs
     {
         public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-        public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
 
         public static int GetInt(string key, int defaultValue = 0) { return PlayerPrefs.GetInt(key, defaultValue); }
         public static void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
 
-        public static float GetFloat(string key, float defaultValue = 0) { return PlayerPrefs.GetFloat(key, defaultValue); }
         public static void SetFloat(string key, float value) { PlayerPrefs.SetFloat(key, value); }
 
         public static string GetString(string key, string defaultValue = "") { return PlayerPrefs.GetString(key, defaultValue); }

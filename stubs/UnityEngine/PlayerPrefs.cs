@@ -53,7 +53,6 @@ namespace UnityEngine
         private static bool Remove(string key) => Data.ints.Remove(key) | Data.floats.Remove(key) | Data.strings.Remove(key);
 
         public static int GetInt(string key, int defaultValue = 0) => Get(Data.ints, key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(Data.floats, key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(Data.strings, key, defaultValue);
         public static void SetInt(string key, int value) => Set(Data.ints, key, value);
         public static void SetFloat(string key, float value) => Set(Data.floats, key, value);
@@ -62,14 +61,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             lock (s_Lock) return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_Lock)
-            {
-                if (Remove(key)) Save();
-            }
         }
 
         /// <summary>Empties memory and removes the file.</summary>
