@@ -1,15 +1,5 @@
-// Stand-in for CodeStage Anti-Cheat Toolkit's ObscuredInt: a plain int.
+// Stand-in for CodeStage Anti-Cheat Toolkit's ObscuredInt: the type only (the game aliases it and uses none of its members).
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    public struct ObscuredInt
-    {
-        readonly int m_Value;
-
-        ObscuredInt(int value) { m_Value = value; }
-
-        public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
-        public static implicit operator int(ObscuredInt value) { return value.m_Value; }
-
-        public override string ToString() { return m_Value.ToString(); }
-    }
+    public struct ObscuredInt { }
 }
