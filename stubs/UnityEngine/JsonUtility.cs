@@ -20,13 +20,11 @@ namespace UnityEngine
     {
         private const int k_MaxDepth = 10;
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return string.Empty;
             MemoryStream stream = new MemoryStream();
-            using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint }))
+            using (Utf8JsonWriter writer = new Utf8JsonWriter(stream))
                 Write(writer, obj, obj.GetType(), 0);
             return Encoding.UTF8.GetString(stream.ToArray());
         }
