@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK (Facebook.Unity.FB): sign-in succeeds at once as the local profile; posts and shares are printed and kept.
+// Stand-in for the Facebook SDK (Facebook.Unity.FB): sign-in succeeds at once as the local profile; posts are printed and kept, shares printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,8 +15,6 @@ namespace Facebook.Unity
 
         /// <summary>Every photo posted to "me/photos".</summary>
         public static readonly List<PostedPhoto> postedPhotos = new List<PostedPhoto>();
-        /// <summary>Every link shared, as "url | title | description".</summary>
-        private static readonly List<string> sharedLinks = new List<string>();
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
@@ -59,10 +57,8 @@ namespace Facebook.Unity
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
-            string share = contentURL + " | " + contentTitle + " | " + contentDescription;
-            sharedLinks.Add(share);
-            Debug.Log("Facebook: link shared: " + share);
-            callback?.Invoke(new Result(new Dictionary<string, object> { { "id", UserId + "_" + sharedLinks.Count } }));
+            Debug.Log("Facebook: link shared: " + contentURL + " | " + contentTitle + " | " + contentDescription);
+            callback?.Invoke(new Result(new Dictionary<string, object> { { "id", UserId + "_link" } }));
         }
 
         static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
