@@ -281,20 +281,12 @@ namespace UnityEngine
 
         /// <summary>
         /// Instantiate: copies a GameObject with its components and children (references inside the copied
-        /// hierarchy point to the copies), then Awake/OnEnable on the active copies. Other objects are copied
-        /// field by field.
+        /// hierarchy point to the copies), then Awake/OnEnable on the active copies.
         /// </summary>
         internal static Object Copy(Object original, Transform parent, bool worldStays, Tuple<Vector3, Quaternion> pose)
         {
             if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original is Component ? ((Component)original).m_GameObject : original as GameObject;
-            if (src == null)
-            {
-                var copy = (Object)Serializer.New(original.GetType());
-                Serializer.CopyFields(original, copy, null, 0);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject src = original is Component ? ((Component)original).m_GameObject : (GameObject)original;
             var map = new Dictionary<Object, Object>();
             var comps = new List<Component>();
             GameObject dst = CloneTree(src, map, comps);

@@ -54,10 +54,10 @@ namespace UnityEngine
         static object Clone(object v, Dictionary<Object, Object> map, int depth)
         {
             Object copy;
-            if (v is Object) return map != null && map.TryGetValue((Object)v, out copy) ? copy : v;
+            if (v is Object) return map.TryGetValue((Object)v, out copy) ? copy : v;
             // A listener on a copied object calls the copy, as a persistent call of a prefab does.
             var call = v as Delegate;
-            if (call != null && call.Target is Object && map != null && map.TryGetValue((Object)call.Target, out copy))
+            if (call != null && call.Target is Object && map.TryGetValue((Object)call.Target, out copy))
                 return Delegate.CreateDelegate(call.GetType(), copy, call.Method);
             if (v == null || v is ValueType || v is string || depth >= k_MaxDepth) return v;
             Type t = v.GetType();
