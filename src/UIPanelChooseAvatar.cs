@@ -50,14 +50,9 @@ public class UIPanelChooseAvatar : UIController
     }
 
     /// <summary>
-    /// Highlights the avatar whose index is the param (an int), clearing the others.
+    /// Highlights the avatar whose index is the param (an int); PanelShowAvatar does it.
     /// </summary>
     public virtual void SetIndexSelected(object param = null)
     {
-        int index = (int)param;
-        for (int i = 0; i < listIconAvatar.Count; i++)
-        {
-            listIconAvatar[i].effect.SetActive(i == index);
-        }
     }
 }
