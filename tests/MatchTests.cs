@@ -142,25 +142,25 @@ public class MatchTests : IDisposable
         cpu.transform.position = new Vector3(-8f, -2.8f, 0f);
         Ball(-2f, -3.15f);
         Engine.Run(1f);
-        Assert.Equal(StateID.ChaseBall, cpu.CurrentStateID);
+        Assert.Equal(StateProcess.Running, cpu.stateDic[StateID.ChaseBall].process);
         Assert.InRange(cpu.transform.position.x, -3.5f, -2f);
 
         // The ball in the player's half, near the player: free play.
         Ball(6f, -3.15f);
         Engine.Run(0.1f);
-        Assert.Equal(StateID.FreePlay, cpu.CurrentStateID);
+        Assert.Equal(StateProcess.Running, cpu.stateDic[StateID.FreePlay].process);
 
         // The ball as far from the middle as the player: back to its goal.
         Ball(3.3f, 1f);
         Engine.Run(0.1f);
-        Assert.Equal(StateID.Defense, cpu.CurrentStateID);
+        Assert.Equal(StateProcess.Running, cpu.stateDic[StateID.Defense].process);
         Engine.Run(1.5f);
         Assert.True(cpu.transform.position.x < -8f);
 
         // From bot level 2, a loose ball in the player's half far from the player: take the field.
         Ball(8.5f, 1f);
         Engine.Run(0.1f);
-        Assert.Equal(StateID.TakeField, cpu.CurrentStateID);
+        Assert.Equal(StateProcess.Running, cpu.stateDic[StateID.TakeField].process);
         Assert.Empty(Debug.loggedExceptions);
     }
 

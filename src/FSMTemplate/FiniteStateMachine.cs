@@ -14,17 +14,6 @@ namespace FSMTemplate
         public Dictionary<StateID, State> stateDic = new Dictionary<StateID, State>();
 
         protected State m_CurrentState;
-        protected StateID m_CurrentStateID;
-
-        public State CurrentState
-        {
-            get { return m_CurrentState; }
-        }
-
-        public StateID CurrentStateID
-        {
-            get { return m_CurrentStateID; }
-        }
 
         protected virtual void Update()
         {
@@ -73,7 +62,6 @@ namespace FSMTemplate
         {
             foreach (KeyValuePair<StateID, State> pair in stateDic) {
                 if (pair.Value.type != StateType.Internal) {
-                    m_CurrentStateID = pair.Key;
                     m_CurrentState = pair.Value;
                     m_CurrentState.Enable();
                     return true;
@@ -94,7 +82,6 @@ namespace FSMTemplate
             if (m_CurrentState != null) {
                 m_CurrentState.Disable();
             }
-            m_CurrentStateID = id;
             m_CurrentState = next;
             m_CurrentState.Enable();
         }
