@@ -37,16 +37,6 @@ namespace ObserverFramework
             return s_Instance != null;
         }
 
-        private void Awake()
-        {
-            if (s_Instance != null && s_Instance != this)
-            {
-                Destroy(gameObject);
-                return;
-            }
-            s_Instance = this;
-        }
-
         private void OnDestroy()
         {
             if (s_Instance == this)
