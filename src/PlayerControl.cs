@@ -21,18 +21,6 @@ public class PlayerControl : CharacterControl
         this.RegisterListener(EventID.GetPlayerField, GetFieldPlay);
     }
 
-    public override void Start()
-    {
-        if (inputControl == null) {
-            inputControl = FindObjectOfType<InputControl>();
-        }
-        GameController game = Singleton<GameController>.s_Instance;
-        if (game != null && game.isSetFieldDone) {
-            property.field = game.playerField;
-        }
-        base.Start();
-    }
-
     public override void OnDestroy()
     {
         base.OnDestroy();
@@ -73,12 +61,6 @@ public class PlayerControl : CharacterControl
         if (isKickPressed) {
             ShoeKick();
         }
-    }
-
-    public override void ShoeKick()
-    {
-        if (isProgressSkillFreeze || !IsInPlay()) return;
-        base.ShoeKick();
     }
 
     bool IsInPlay()
