@@ -11,8 +11,6 @@ public class ShowCharacterResult : MonoBehaviour
     public Image avatar;
     public Text textName;
     public Text textScore;
-    /// <summary>Shown only for the winner (optional).</summary>
-    public GameObject iconWin;
 
     /// <summary>
     /// headIndex -1 is the player's own head; a winner shows the win face, others the normal one.
@@ -35,6 +33,5 @@ public class ShowCharacterResult : MonoBehaviour
 
         if (textName != null) textName.text = namePlayer;
         if (textScore != null) textScore.text = score.ToString();
-        if (iconWin != null) iconWin.SetActive(isWin);
     }
 }

@@ -4,13 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the scene's music on one AudioSource and the sound effects on another. Each SoundType
-/// has a clip named after it; a placeholder clip is made for every type the list lacks.
+/// has a placeholder clip named after it.
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
     public AudioSource musicSource;
     public AudioSource effectSource;
-    public List<AudioClip> listClip = new List<AudioClip>();
 
     Dictionary<SoundType, AudioClip> m_Clips = new Dictionary<SoundType, AudioClip>();
 
@@ -23,10 +22,7 @@ public class SoundManager : Singleton<SoundManager>
             effectSource = gameObject.AddComponent<AudioSource>();
 
         foreach (SoundType type in Enum.GetValues(typeof(SoundType)))
-        {
-            AudioClip clip = listClip.Find(c => c != null && c.name == type.ToString());
-            m_Clips[type] = clip != null ? clip : AudioClip.Create(type.ToString(), 4410, 1, 44100, false);
-        }
+            m_Clips[type] = AudioClip.Create(type.ToString(), 4410, 1, 44100, false);
     }
 
     /// <summary>Plays an effect once, over whatever else is playing.</summary>

@@ -37,7 +37,6 @@ public static class Catalogue
         data.listAvatar = new Sprite[10];
         for (int i = 0; i < data.listAvatar.Length; i++)
             data.listAvatar[i] = Art("Avatar" + i);
-        data.characterPos = new Vector3[] { new Vector3(-4f, -2f, 0f), new Vector3(4f, -2f, 0f) };
         data.rewardTournament = new List<int> { 100, 200, 400, 1000 };
 
         Fill(go.AddComponent<HeadSkinManager>(), k_Heads, k_HeadPrices, (item, i) =>

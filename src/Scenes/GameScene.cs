@@ -300,7 +300,6 @@ public static partial class GameScene
             show.avatar = SceneTools.Picture("resultAvatar" + side, show.transform);
             show.textName = SceneTools.Label("resultName" + side, show.transform);
             show.textScore = SceneTools.Label("resultScore" + side, show.transform);
-            show.iconWin = SceneTools.Picture("resultWin" + side, show.transform).gameObject;
         }
         ui.boardCoinTrans = SceneTools.Obj("boardCoin", r).AddComponent<RectTransform>();
         ui.totalCoinText = SceneTools.Label("totalCoinText", ui.boardCoinTrans);
