@@ -156,8 +156,9 @@ public static partial class GameScene
         skin.head.head = skin.head.gameObject.AddComponent<SpriteRenderer>();
         skin.head.face = Draw("Face", skin.head.transform);
         skin.rootHead = skin.head.transform;
-        skin.hat = Draw("Hat", skin.rootHead);
-        skin.glass = Draw("Glass", skin.rootHead);
+        // No hat or glasses unless CharacterSkin finds them bought.
+        skin.hat = Draw("Hat", skin.rootHead, true);
+        skin.glass = Draw("Glass", skin.rootHead, true);
         skin.rootShoe = At(SceneTools.Obj("RootShoe", go.transform), 0f, -0.55f);
         skin.shoe = At(SceneTools.Obj("Shoe", skin.rootShoe.transform), 0f, 0f).AddComponent<Shoe>();
         skin.shoe.shoe = skin.shoe.gameObject.AddComponent<SpriteRenderer>();
@@ -381,10 +382,10 @@ public static partial class GameScene
         return box;
     }
 
-    static SpriteRenderer Draw(string name, Transform parent)
+    static SpriteRenderer Draw(string name, Transform parent, bool blank = false)
     {
         SpriteRenderer sprite = At(SceneTools.Obj(name, parent), 0f, 0f).AddComponent<SpriteRenderer>();
-        sprite.sprite = Catalogue.Art(name);
+        if (!blank) sprite.sprite = Catalogue.Art(name);
         return sprite;
     }
 
