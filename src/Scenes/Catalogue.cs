@@ -9,22 +9,22 @@ using UnityEngine;
 /// </summary>
 public static class Catalogue
 {
-    static readonly string[] k_Heads = { "Rocco", "Leon", "Kenji", "Marco", "Diego", "Ivan", "Omar", "Hugo", "Taro", "Finn", "Bruno", "Sami" };
-    static readonly int[] k_HeadPrices = { 0, 0, 0, 0, 300, 300, 500, 500, 800, 800, 1200, 1500 };
-    static readonly string[] k_Shoes = { "Classic", "Runner", "Striker", "Speedster", "Thunder", "Blaze", "Frost", "Venom", "Golden", "Rocket" };
-    static readonly int[] k_ShoePrices = { 0, 0, 200, 200, 400, 600, 600, 800, 1000, 1200 };
-    static readonly string[] k_Hats = { "Cap", "Beanie", "Cowboy", "Crown", "Viking", "Top Hat" };
-    static readonly int[] k_HatPrices = { 150, 150, 300, 500, 500, 800 };
-    static readonly string[] k_Glasses = { "Round", "Shades", "Aviator", "Star", "Monocle" };
-    static readonly int[] k_GlassPrices = { 150, 200, 300, 500, 800 };
-    static readonly string[] k_Balls = { "Classic", "Retro", "Beach", "Fire", "Ice", "Golden" };
-    static readonly int[] k_BallPrices = { 0, 200, 300, 500, 500, 1000 };
-    static readonly string[] k_Stadiums = { "Park", "City Arena", "Desert Dome", "Night Stadium" };
-    static readonly int[] k_StadiumPrices = { 0, 500, 1000, 1500 };
+    static readonly string[] HEADS = { "Rocco", "Leon", "Kenji", "Marco", "Diego", "Ivan", "Omar", "Hugo", "Taro", "Finn", "Bruno", "Sami" };
+    static readonly int[] HEAD_PRICES = { 0, 0, 0, 0, 300, 300, 500, 500, 800, 800, 1200, 1500 };
+    static readonly string[] SHOES = { "Classic", "Runner", "Striker", "Speedster", "Thunder", "Blaze", "Frost", "Venom", "Golden", "Rocket" };
+    static readonly int[] SHOE_PRICES = { 0, 0, 200, 200, 400, 600, 600, 800, 1000, 1200 };
+    static readonly string[] HATS = { "Cap", "Beanie", "Cowboy", "Crown", "Viking", "Top Hat" };
+    static readonly int[] HAT_PRICES = { 150, 150, 300, 500, 500, 800 };
+    static readonly string[] GLASSES = { "Round", "Shades", "Aviator", "Star", "Monocle" };
+    static readonly int[] GLASS_PRICES = { 150, 200, 300, 500, 800 };
+    static readonly string[] BALLS = { "Classic", "Retro", "Beach", "Fire", "Ice", "Golden" };
+    static readonly int[] BALL_PRICES = { 0, 200, 300, 500, 500, 1000 };
+    static readonly string[] STADIUMS = { "Park", "City Arena", "Desert Dome", "Night Stadium" };
+    static readonly int[] STADIUM_PRICES = { 0, 500, 1000, 1500 };
     /// <summary>Skill prices in TypeSkill order; names come from the enum.</summary>
-    static readonly int[] k_SkillPrices = { 0, 0, 300, 300, 500, 500, 800, 800 };
+    static readonly int[] SKILL_PRICES = { 0, 0, 300, 300, 500, 500, 800, 800 };
     /// <summary>Index of the first shoe that shows an effect.</summary>
-    const int k_FirstShoeEffect = 5;
+    const int FIRST_SHOE_EFFECT = 5;
 
     /// <summary>
     /// Creates the scene's DataCommon GameObject with its skin managers filled.
@@ -39,21 +39,21 @@ public static class Catalogue
             data.listAvatar[i] = Art("Avatar" + i);
         data.rewardTournament = new List<int> { 100, 200, 400, 1000 };
 
-        Fill(go.AddComponent<HeadSkinManager>(), k_Heads, k_HeadPrices, (item, i) =>
+        Fill(go.AddComponent<HeadSkinManager>(), HEADS, HEAD_PRICES, (item, i) =>
         {
             item.Head = item.Icon;
             string n = item.Name;
             item.Face = new FaceEmotion { NormalEmotion = Art(n + " Normal"), KickEmotion = Art(n + " Kick"), WinEmotion = Art(n + " Win") };
         });
-        Fill(go.AddComponent<ShoeSkinManager>(), k_Shoes, k_ShoePrices, (item, i) =>
+        Fill(go.AddComponent<ShoeSkinManager>(), SHOES, SHOE_PRICES, (item, i) =>
         {
             item.Shoe = item.Icon;
-            item.Effect = i >= k_FirstShoeEffect ? Prefab("Effect " + item.Name, go) : null;
+            item.Effect = i >= FIRST_SHOE_EFFECT ? Prefab("Effect " + item.Name, go) : null;
         });
-        Fill(go.AddComponent<HatSkinManager>(), k_Hats, k_HatPrices, (item, i) => item.Hat = item.Icon);
-        Fill(go.AddComponent<GlassSkinManager>(), k_Glasses, k_GlassPrices, (item, i) => item.Glass = item.Icon);
-        Fill(go.AddComponent<BallManager>(), k_Balls, k_BallPrices, (item, i) => item.Ball = item.Icon);
-        Fill(go.AddComponent<StadiumManager>(), k_Stadiums, k_StadiumPrices, (item, i) =>
+        Fill(go.AddComponent<HatSkinManager>(), HATS, HAT_PRICES, (item, i) => item.Hat = item.Icon);
+        Fill(go.AddComponent<GlassSkinManager>(), GLASSES, GLASS_PRICES, (item, i) => item.Glass = item.Icon);
+        Fill(go.AddComponent<BallManager>(), BALLS, BALL_PRICES, (item, i) => item.Ball = item.Icon);
+        Fill(go.AddComponent<StadiumManager>(), STADIUMS, STADIUM_PRICES, (item, i) =>
         {
             item.Stadium = Prefab("Stadium " + item.Name, go);
             item.Stadium.AddComponent<SpriteRenderer>().sprite = Art(item.Name + " Background");
@@ -62,7 +62,7 @@ public static class Catalogue
         string[] skills = Enum.GetNames(typeof(TypeSkill));
         for (int i = 0; i < skills.Length; i++)
             skills[i] = Regex.Replace(skills[i].Replace("Skill", ""), "(?<=[a-z])(?=[A-Z])", " ");
-        Fill(go.AddComponent<SkillManager>(), skills, k_SkillPrices, (item, i) => item.Skill = item.Icon);
+        Fill(go.AddComponent<SkillManager>(), skills, SKILL_PRICES, (item, i) => item.Skill = item.Icon);
         return data;
     }
 

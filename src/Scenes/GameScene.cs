@@ -14,11 +14,11 @@ using UnityEngine.UI;
 public static partial class GameScene
 {
     /// <summary>Top of the ground, where the goals stand.</summary>
-    const float k_Ground = -3.5f;
+    const float GROUND = -3.5f;
     /// <summary>x of each goal's centre; the mouth opens from 8.45 to the net at 10.35.</summary>
-    const float k_GoalX = 9.6f;
-    const float k_GoalHeight = 3.5f;
-    static readonly string[] k_Sides = { "Left", "Right" };
+    const float GOAL_X = 9.6f;
+    const float GOAL_HEIGHT = 3.5f;
+    static readonly string[] SIDES = { "Left", "Right" };
 
     public static void Build()
     {
@@ -29,7 +29,7 @@ public static partial class GameScene
         SceneTools.Add<SoundManager>("SoundManager");
         DataCommon data = Catalogue.CreateDataCommon();
         // Characters drop onto the ground from here.
-        data.characterPos = new[] { new Vector3(-4f, k_Ground + 1f, 0f), new Vector3(4f, k_Ground + 1f, 0f) };
+        data.characterPos = new[] { new Vector3(-4f, GROUND + 1f, 0f), new Vector3(4f, GROUND + 1f, 0f) };
         SceneTools.Add<AdsController>("AdsController");
         SceneTools.Add<ManagerAds>("ManagerAds");
         BuildPools();
@@ -69,7 +69,7 @@ public static partial class GameScene
     static partial void BuildTournament(Transform canvas, GameController game, GamePlayUI ui);
     static partial void BuildSharing(Transform canvas, GameController game, GamePlayUI ui);
 
-    #region world
+    #region World
     /// <summary>
     /// The ground (tagged Field), the walls and ceiling, and both goals: GoalPos on the object named
     /// GoalLeft/GoalRight whose net scores on touch, its crossbar TopGoalLeft/TopGoalRight (tagged
@@ -79,7 +79,7 @@ public static partial class GameScene
     {
         GameObject ground = SceneTools.Obj("Field");
         ground.tag = "Field";
-        Box(ground, new Vector2(30f, 2f), new Vector2(0f, -1f)).transform.position = new Vector3(0f, k_Ground, 0f);
+        Box(ground, new Vector2(30f, 2f), new Vector2(0f, -1f)).transform.position = new Vector3(0f, GROUND, 0f);
         string[] walls = { "WallLeft", "WallRight", "WallTop" };
         Vector3[] wallPos = { new Vector3(-11.1f, 3f, 0f), new Vector3(11.1f, 3f, 0f), new Vector3(0f, 8f, 0f) };
         Vector2[] wallSize = { new Vector2(1f, 16f), new Vector2(1f, 16f), new Vector2(24f, 1f) };
@@ -90,15 +90,15 @@ public static partial class GameScene
         for (int i = 0; i < goals.Length; i++)
         {
             float side = i == 0 ? -1f : 1f;
-            GoalPos goal = goals[i] = SceneTools.Add<GoalPos>("Goal" + k_Sides[i]);
+            GoalPos goal = goals[i] = SceneTools.Add<GoalPos>("Goal" + SIDES[i]);
             goal.fieldGoal = (EnumsManager.FieldPlay)i;
-            goal.transform.position = new Vector3(side * k_GoalX, k_Ground, 0f);
+            goal.transform.position = new Vector3(side * GOAL_X, GROUND, 0f);
             // Offsets rather than child positions, so a goal skill's y scale grows the goal from the ground.
-            Box(goal.gameObject, new Vector2(0.3f, k_GoalHeight), new Vector2(side * 0.9f, k_GoalHeight / 2f));
-            GameObject bar = At(SceneTools.Obj("TopGoal" + k_Sides[i], goal.transform), 0f, 0f);
+            Box(goal.gameObject, new Vector2(0.3f, GOAL_HEIGHT), new Vector2(side * 0.9f, GOAL_HEIGHT / 2f));
+            GameObject bar = At(SceneTools.Obj("TopGoal" + SIDES[i], goal.transform), 0f, 0f);
             bar.tag = "GoalBorder";
-            Box(bar, new Vector2(2.3f, 0.3f), new Vector2(0f, k_GoalHeight + 0.15f));
-            goal.posGoal2 = Draw("Goal" + k_Sides[i] + "Front", null).transform;
+            Box(bar, new Vector2(2.3f, 0.3f), new Vector2(0f, GOAL_HEIGHT + 0.15f));
+            goal.posGoal2 = Draw("Goal" + SIDES[i] + "Front", null).transform;
             goal.posGoal2.position = goal.transform.position;
             goal.effectGoalLarge = Effect("EffectGoalLarge", goal.transform, false);
             goal.effectGoalSmall = Effect("EffectGoalSmall", goal.transform, false);
@@ -261,11 +261,11 @@ public static partial class GameScene
         ui.infoPlayer = new InfoPlayer[2];
         for (int i = 0; i < 2; i++)
         {
-            ui.textScore[i] = SceneTools.Label("textScore" + k_Sides[i], hud, "0");
+            ui.textScore[i] = SceneTools.Label("textScore" + SIDES[i], hud, "0");
             ui.infoPlayer[i] = new InfoPlayer
             {
-                avatarPlayer = SceneTools.Picture("avatarPlayer" + k_Sides[i], hud),
-                textNamePlayer = SceneTools.Label("textNamePlayer" + k_Sides[i], hud)
+                avatarPlayer = SceneTools.Picture("avatarPlayer" + SIDES[i], hud),
+                textNamePlayer = SceneTools.Label("textNamePlayer" + SIDES[i], hud)
             };
         }
         ui.timeCountDown = SceneTools.Picture("timeCountDown", hud);
@@ -294,7 +294,7 @@ public static partial class GameScene
         ui.playerResult = new ShowCharacterResult[2];
         for (int i = 0; i < 2; i++)
         {
-            string side = k_Sides[i];
+            string side = SIDES[i];
             ShowCharacterResult show = ui.playerResult[i] = SceneTools.Add<ShowCharacterResult>("playerResult" + side, r);
             show.head = SceneTools.Picture("resultHead" + side, show.transform);
             show.face = SceneTools.Picture("resultFace" + side, show.transform);
@@ -342,8 +342,8 @@ public static partial class GameScene
         {
             intro.playerIntro[i] = new PlayerIntro
             {
-                head = SceneTools.Picture("introHead" + k_Sides[i], intro.transform),
-                face = SceneTools.Picture("introFace" + k_Sides[i], intro.transform)
+                head = SceneTools.Picture("introHead" + SIDES[i], intro.transform),
+                face = SceneTools.Picture("introFace" + SIDES[i], intro.transform)
             };
         }
         Animator show3 = intro.gameObject.AddComponent<Animator>();
@@ -367,7 +367,7 @@ public static partial class GameScene
     }
     #endregion
 
-    #region helpers
+    #region Helpers
     static GameObject At(GameObject go, float x, float y)
     {
         go.transform.localPosition = new Vector3(x, y, 0f);

@@ -8,7 +8,7 @@ using UnityEngine;
 public static partial class HomeScene
 {
     /// <summary>The promotion's games list; a run serves it from this machine through GAME_WWW_HOSTS.</summary>
-    const string k_PromotionUrl = "http://promo.example.com/games.json";
+    const string PROMOTION_URL = "http://promo.example.com/games.json";
 
     static partial void BuildSharing(Transform canvas, HomeManager home)
     {
@@ -25,7 +25,7 @@ public static partial class HomeScene
         if (home.btnPlayOneMatch != null) home.btnPlayOneMatch.onClick.AddListener(rateUs.CheckIfPromptRateDialogue);
 
         Promotion promotion = Popup<Promotion>("Promotion", canvas);
-        promotion.url = k_PromotionUrl;
+        promotion.url = PROMOTION_URL;
         promotion.screenType = ScreenType.Horizontal;
         promotion.imagePromo = SceneTools.Picture("imagePromo", promotion.popupCanvasGroup.transform);
     }

@@ -7,7 +7,7 @@ using static SceneTools;
 public static partial class HomeScene
 {
     /// <summary>The shop's tabs, one per item category, in tab order.</summary>
-    static readonly ElementType[] k_ShopTabs =
+    static readonly ElementType[] SHOP_TABS =
     {
         ElementType.Character, ElementType.Shoe, ElementType.Hat, ElementType.Glass,
         ElementType.Ball, ElementType.Stadium, ElementType.Skill
@@ -26,14 +26,14 @@ public static partial class HomeScene
         Button("btnCloseShop", t, shop.ClosePanel);
 
         ShopContent content = Add<ShopContent>("shopContent", t);
-        content.types = k_ShopTabs;
+        content.types = SHOP_TABS;
         content.buttonIcons.buttonNormal = Catalogue.Art("tabNormal");
         content.buttonIcons.buttonClicked = Catalogue.Art("tabClicked");
-        content.buttonTabs = new Button[k_ShopTabs.Length];
-        for (int i = 0; i < k_ShopTabs.Length; i++)
+        content.buttonTabs = new Button[SHOP_TABS.Length];
+        for (int i = 0; i < SHOP_TABS.Length; i++)
         {
-            content.buttonTabs[i] = Button("buttonTab" + k_ShopTabs[i], content.transform);
-            Transform tab = Obj("content" + k_ShopTabs[i], content.transform, i == 0).transform;
+            content.buttonTabs[i] = Button("buttonTab" + SHOP_TABS[i], content.transform);
+            Transform tab = Obj("content" + SHOP_TABS[i], content.transform, i == 0).transform;
             content.listItemShop.Add(new ItemShopByType { itemShop = { ShopCell(tab) } });
         }
         content.characterPreview = BuildPreview(t);

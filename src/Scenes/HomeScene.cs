@@ -11,9 +11,9 @@ using WelraVex;
 public static partial class HomeScene
 {
     /// <summary>Characters offered by the first-run picker (the free heads of the catalogue).</summary>
-    const int k_FirstCharacters = 4;
+    const int FIRST_CHARACTERS = 4;
     /// <summary>Bot levels the player can pick (HomeManager turns level 3 and above into 2).</summary>
-    const int k_Levels = 3;
+    const int LEVELS = 3;
 
     public static void Build()
     {
@@ -106,8 +106,8 @@ public static partial class HomeScene
     {
         PanelChooseCharacter panel = SceneTools.Add<PanelChooseCharacter>("panelChooseCharacter", canvas, false);
         home.panelChooseCharacter = panel;
-        panel.btnChooseChars = new ButtonChooseCharacter[k_FirstCharacters];
-        for (int i = 0; i < k_FirstCharacters; i++)
+        panel.btnChooseChars = new ButtonChooseCharacter[FIRST_CHARACTERS];
+        for (int i = 0; i < FIRST_CHARACTERS; i++)
         {
             Button cell = SceneTools.Button("btnChooseChar" + i, panel.transform);
             panel.btnChooseChars[i] = new ButtonChooseCharacter
@@ -132,8 +132,8 @@ public static partial class HomeScene
         home.panelChooseLevel = panel;
         panel.gameModeToStart = GameMode.OneMatch;
         home.btnStatus = new ButtonStatus { btnNormal = Catalogue.Art("btnLevelNormal"), btnClicked = Catalogue.Art("btnLevelClicked") };
-        home.btnsLevel = new Button[k_Levels];
-        for (int i = 0; i < k_Levels; i++)
+        home.btnsLevel = new Button[LEVELS];
+        for (int i = 0; i < LEVELS; i++)
         {
             int level = i;
             home.btnsLevel[i] = SceneTools.Button("btnLevel" + i, panel.transform, () => panel.ChooseLevel(level));
