@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One match against the CPU, from the Home menu to the result (issue 4).</summary>
+/// <summary>One match against the CPU, from the Home menu to the result.</summary>
 public class MatchTests : IDisposable
 {
     readonly float m_GameTime = GameConfig.GAME_TIME;

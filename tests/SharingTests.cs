@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Sharing, links, the rating prompts and the promotion popup (issue 9).</summary>
+/// <summary>Sharing, links, the rating prompts and the promotion popup.</summary>
 public class SharingTests
 {
     static void Start(string scene)

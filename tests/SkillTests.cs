@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Skills in a match, for the player and the CPU (issue 5).</summary>
+/// <summary>Skills in a match, for the player and the CPU.</summary>
 public class SkillTests
 {
     /// <summary>
