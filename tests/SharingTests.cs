@@ -159,6 +159,19 @@ public class SharingTests
         Assert.Empty(Debug.loggedExceptions);
     }
 
+    [Fact]
+    public void HomeLinksOpenTheirPagesAndShareHandsTheGameToTheShareSheet()
+    {
+        Start("Home");
+        foreach (string link in new[] { "FacebookButton", "LikeButton", "MoreGameButton", "ShareButton" })
+            Assert.True(Engine.Click(link));
+        Assert.Equal(new[] { "https://www.facebook.com/SelleNex", "market://details?id=" + Application.identifier,
+            "https://play.google.com/store/apps/dev?id=YOUR_DEVELOPER_ID" }, Application.openedURLs);
+        Assert.Equal(Application.productName + " | https://play.google.com/store/apps/details?id=" + Application.identifier + " | ",
+            SocialConnector.SocialConnector.shares[^1]);
+        Assert.Empty(Debug.loggedExceptions);
+    }
+
     static string Game(string name, string android, string ios)
     {
         string image = "http://promo.example.com/" + name + ".jpg";
