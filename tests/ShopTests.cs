@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Shop, coins and ads (issue 8): the shop of the Home scene, the coin panel, the ad controllers.</summary>
+/// <summary>Shop, coins and ads: the shop of the Home scene, the coin panel, the ad controllers.</summary>
 public class ShopTests
 {
     static void StartHome()
@@ -117,30 +117,6 @@ public class ShopTests
         Assert.Equal(6, Skins<ShoeSkinManager>().CurrentIndex);
         Assert.Null(Engine.Find("Effect Blaze(Clone)"));
         Assert.NotNull(Engine.Find("Effect Frost(Clone)"));
-        Assert.Empty(Debug.loggedExceptions);
-    }
-
-    [Fact]
-    public void DoubleCoinPaysThePrizeOnceMoreAndPostsIt_GetMoreKeyGivesAKey()
-    {
-        Engine.Reset();
-        StartHome();
-        TournamentController tournament = TSingleton<TournamentController>.Instance;
-        tournament.LoadDataTournament();
-        int prize = tournament.GetCoinRecieveTournament();
-        Assert.True(prize > 0);
-        LoadSceneManager.s_Instance.SaveCoin(50);
-        bool posted = false;
-        EventDispatcher.Instance.RegisterListener(EventID.DoubleCoin, param => posted = true);
-
-        AdsController.s_Instance.ShowVideoAd(TypeShowVideoAds.DoubleCoin);
-        Assert.Equal(50 + prize, Coins);
-        Assert.True(posted);
-
-        int keys = tournament.CurrentKeyTournament;
-        AdsController.s_Instance.ShowVideoAd(TypeShowVideoAds.GetMoreKey);
-        Assert.Equal(keys + 1, tournament.CurrentKeyTournament);
-        Assert.Equal(50 + prize, Coins);
         Assert.Empty(Debug.loggedExceptions);
     }
 

@@ -97,6 +97,11 @@ public class TournamentTests
             Assert.True(Controller.CurrentDoneTournament);
             Assert.Equal(coins + 200, Coins());
             Assert.Equal("200", Engine.Find("textCoinRecieve").GetComponent<UnityEngine.UI.Text>().text);
+
+            // The ad pays the prize once more; the label shows it doubled.
+            Assert.True(Engine.Click("buttonDoubleCoin"));
+            Assert.Equal(coins + 400, Coins());
+            Assert.Equal("400", Engine.Find("textCoinRecieve").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Empty(Debug.loggedExceptions);
         }
         finally { GameConfig.GAME_TIME = gameTime; }
