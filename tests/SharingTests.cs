@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Sharing, links, the rating prompts and the promotion popup (issue 9).</summary>
+/// <summary>Sharing, links, the rating prompts and the promotion popup.</summary>
 public class SharingTests
 {
     static void Start(string scene)
@@ -156,6 +156,19 @@ public class SharingTests
         Assert.Equal(6, Engine.Find("imagePromo").GetComponent<Image>().sprite.texture.width);
         Engine.Click("Promotion.btnYes");
         Assert.Equal(new[] { "market://details?id=id.other.android" }, Application.openedURLs);
+        Assert.Empty(Debug.loggedExceptions);
+    }
+
+    [Fact]
+    public void HomeLinksOpenTheirPagesAndShareHandsTheGameToTheShareSheet()
+    {
+        Start("Home");
+        foreach (string link in new[] { "FacebookButton", "LikeButton", "MoreGameButton", "ShareButton" })
+            Assert.True(Engine.Click(link));
+        Assert.Equal(new[] { "https://www.facebook.com/SelleNex", "market://details?id=" + Application.identifier,
+            "https://play.google.com/store/apps/dev?id=YOUR_DEVELOPER_ID" }, Application.openedURLs);
+        Assert.Equal(Application.productName + " | https://play.google.com/store/apps/details?id=" + Application.identifier + " | ",
+            SocialConnector.SocialConnector.shares[^1]);
         Assert.Empty(Debug.loggedExceptions);
     }
 
