@@ -12,7 +12,7 @@ using Xunit;
 public class HomeStartTests
 {
     /// <summary>Host of the game's connection check (PlayFabController.CheckInternetConnection).</summary>
-    const string k_CheckHost = "google.com";
+    const string CHECK_HOST = "google.com";
 
     static void StartGame()
     {
@@ -39,7 +39,7 @@ public class HomeStartTests
         string saved = Environment.GetEnvironmentVariable("GAME_WWW_HOSTS");
         using (LocalSite site = online ? new LocalSite() : null)
         {
-            Environment.SetEnvironmentVariable("GAME_WWW_HOSTS", online ? k_CheckHost + "=127.0.0.1:" + site.port : null);
+            Environment.SetEnvironmentVariable("GAME_WWW_HOSTS", online ? CHECK_HOST + "=127.0.0.1:" + site.port : null);
             try { test(); }
             finally { Environment.SetEnvironmentVariable("GAME_WWW_HOSTS", saved); }
         }
