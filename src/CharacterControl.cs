@@ -249,6 +249,8 @@ public class CharacterControl : MonoBehaviour {
 		if(m_IEEndSkillCharacter != null) {
 			isProgressSkillGrant = false;
 			isProgressSkillMiniature = false;
+			objEffectGiantPlayer.SetActive(false);
+			objEffectMiniature.SetActive(false);
 			StopCoroutine(m_IEEndSkillCharacter);
 		}
 		m_IEEndSkillCharacter = IEEndSkillScale(timeAction);
@@ -326,6 +328,8 @@ public class CharacterControl : MonoBehaviour {
 		transform.DOScale(GetScaleDefault(), 1);
 		isProgressSkillGrant = false;
 		isProgressSkillMiniature = false;
+		objEffectGiantPlayer.SetActive(false);
+		objEffectMiniature.SetActive(false);
 	}
  
 	Vector3 GetScaleDefault() {

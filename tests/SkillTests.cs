@@ -44,12 +44,14 @@ public class SkillTests
         Engine.Run(1.1f);
         Assert.Equal(2f, Size(player), 2);
         Assert.True(player.transform.localScale.x < 0); // keeps its facing
+        Assert.True(player.objEffectGiantPlayer.activeSelf);
         Assert.False(button.interactable);
         Engine.Run(8.5f);
         Assert.Equal(2f, Size(player), 2);
         Engine.Run(1.6f);
         Assert.Equal(1f, Size(player), 2);
         Assert.False(player.isProgressSkillGrant);
+        Assert.False(player.objEffectGiantPlayer.activeSelf);
 
         Engine.Click("ButtonUseSkill1"); // locked: ignored
         Engine.Run(1.1f);
@@ -100,9 +102,11 @@ public class SkillTests
         Engine.Run(8.2f); // the giant's 10 s are over
         Assert.Equal(0.5f, Size(player), 2);
         Assert.True(player.isProgressSkillMiniature);
+        Assert.False(player.objEffectGiantPlayer.activeSelf);
         Engine.Run(3f);
         Assert.Equal(1f, Size(player), 2);
         Assert.False(player.isProgressSkillMiniature);
+        Assert.False(player.objEffectMiniature.activeSelf);
         Assert.Empty(Debug.loggedExceptions);
     }
 

@@ -170,8 +170,8 @@ public static partial class GameScene
         character.movement.characterControl = character;
         character.objEffectJump = Effect("EffectJump", go.transform, false);
         character.objEffectFreeze = Effect("EffectFreeze", go.transform, true);
-        character.objEffectMiniature = Effect("EffectMiniature", go.transform, false);
-        character.objEffectGiantPlayer = Effect("EffectGiantPlayer", go.transform, false);
+        character.objEffectMiniature = Effect("EffectMiniature", go.transform, true);
+        character.objEffectGiantPlayer = Effect("EffectGiantPlayer", go.transform, true);
         character.objEffectProgressShootSkill = Effect("EffectProgressShootSkill", go.transform, true);
         character.objEffectUseSkill = Effect("EffectUseSkill", go.transform, true);
         character.mySpriteSkillAvatar = Draw("SkillAvatar", go.transform);
