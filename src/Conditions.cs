@@ -15,9 +15,7 @@ public class ConditionDefense : ICondition
 
     bool ICondition.Check()
     {
-        // Compares absolute x values, so mirrored positions on opposite sides of the centre also
-        // count as within 1 unit.
-        return Mathf.Abs(Mathf.Abs(ball.position.x) - Mathf.Abs(player.position.x)) <= DISTANCE_BALL_PLAYER;
+        return Mathf.Abs(ball.position.x - player.position.x) <= DISTANCE_BALL_PLAYER;
     }
 }
 

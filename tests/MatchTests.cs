@@ -150,6 +150,12 @@ public class MatchTests : IDisposable
         Engine.Run(0.1f);
         Assert.Equal(StateProcess.Running, cpu.stateDic[StateID.FreePlay].process);
 
+        // As far from the middle as the player but in the CPU's half, far from the player: no defense.
+        float playerX = Object.FindObjectOfType<PlayerControl>().transform.position.x;
+        Ball(-playerX, 1f);
+        Engine.Run(0.1f);
+        Assert.NotEqual(StateProcess.Running, cpu.stateDic[StateID.Defense].process);
+
         // The ball as far from the middle as the player: back to its goal.
         Ball(3.3f, 1f);
         Engine.Run(0.1f);
