@@ -38,6 +38,8 @@ public class PanelResultTournament : UIController
 
     int m_CoinRecieve;
 
+    bool m_IsCoinAdded;
+
     float m_WaitTime = 1;
 
     #region OVERRIDE
@@ -74,8 +76,6 @@ public class PanelResultTournament : UIController
     {
         textTotalCoin.text = Singleton<LoadSceneManager>.s_Instance.LoadTotalCoin().ToString();
 
-        // The reward is read on every enable and credited in ShowInfomationPanel, so each enable
-        // adds it once more.
         m_CoinRecieve = TSingleton<TournamentController>.Instance.GetCoinRecieveTournament();
 
         ActiveGameObject();
@@ -87,8 +87,12 @@ public class PanelResultTournament : UIController
     void ShowInfomationPanel()
     {
         // Coins are added after textTotalCoin was filled, so the shown total is the amount before
-        // this reward.
-        Singleton<LoadSceneManager>.s_Instance.AddSubCoin(m_CoinRecieve);
+        // this reward; only the first enable adds them.
+        if (!m_IsCoinAdded)
+        {
+            m_IsCoinAdded = true;
+            Singleton<LoadSceneManager>.s_Instance.AddSubCoin(m_CoinRecieve);
+        }
 
         if (imageTitle != null)
         {

@@ -97,6 +97,10 @@ public class TournamentTests
             Assert.True(Controller.CurrentDoneTournament);
             Assert.Equal(coins + 200, Coins());
             Assert.Equal("200", Engine.Find("textCoinRecieve").GetComponent<UnityEngine.UI.Text>().text);
+            GameObject panel = Engine.Find("panelResultTournament");
+            panel.SetActive(false);
+            panel.SetActive(true); // shown again: the prize is not paid twice
+            Assert.Equal(coins + 200, Coins());
 
             // The ad pays the prize once more; the label shows it doubled.
             Assert.True(Engine.Click("buttonDoubleCoin"));
