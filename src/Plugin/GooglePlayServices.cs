@@ -10,14 +10,12 @@ namespace Plugin
             // Activate must come before Authenticate so that Social.localUser goes through Play
             // Games.
             PlayGamesPlatform.Activate();
-            // This flag is set before authentication finishes, and it is set whether or not
-            // sign-in succeeds.
-            Singleton<PlayFabController>.s_Instance.isLoginSNS = true;
 
             UnityEngine.Social.localUser.Authenticate((bool success) =>
             {
                 if (success)
                 {
+                    Singleton<PlayFabController>.s_Instance.isLoginSNS = true;
                     Debug.Log("Login success");
                 }
                 else
