@@ -21,14 +21,14 @@ public class RateUs : PopupBase
 
 	protected override void OnClickedLater ()
 	{
-		PlayerPrefs.SetInt ("NUMOFLEVELPLAYED", -10);
+		PlayerPrefs.SetInt ("NUMOFLEVELPLAYED", -9);
 		PlayerPrefs.Save ();
 		Hide ();
 	}
 
 	protected override void OnClickedNo ()
 	{
-		PlayerPrefs.SetInt ("NUMOFLEVELPLAYED", -9);
+		PlayerPrefs.SetInt ("NUMOFLEVELPLAYED", -10);
 		PlayerPrefs.Save ();
 		Hide ();
 	}

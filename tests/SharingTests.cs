@@ -98,7 +98,7 @@ public class SharingTests
     }
 
     [Fact]
-    public void RatePromptShowsAtTheThirdPlayUntilRefused()
+    public void RatePromptShowsAtTheThirdPlay_LaterAsksAgain_NoNever()
     {
         Start("Home");
         Engine.Click("btnPlayOneMatch");
@@ -114,6 +114,17 @@ public class SharingTests
         Engine.Click("RateUs.btnLater");
         Engine.Run(1.2f);
         Assert.Null(Engine.Find("PopupRateUs"));
+        Assert.Equal(-9, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
+
+        // Postponed: it comes back twelve plays on.
+        for (int i = 0; i < 11; i++) Engine.Click("btnPlayOneMatch");
+        Engine.Run(1.2f);
+        Assert.Null(Engine.Find("PopupRateUs"));
+        Engine.Click("btnPlayOneMatch");
+        Engine.Run(1.2f);
+        Assert.NotNull(Engine.Find("PopupRateUs"));
+        Engine.Click("RateUs.btnNo");
+        Engine.Run(1.2f);
         Assert.Equal(-10, PlayerPrefs.GetInt("NUMOFLEVELPLAYED"));
 
         // Refused: the counter stays and the prompt never comes back, after a restart too.
