@@ -47,10 +47,8 @@ public class Movement : MonoBehaviour
     {
         float currentTime = 0;
 
-        // Counts fixed steps even though it yields per frame, so real duration depends on the
-        // frame rate.
         while (currentTime < moveTime) {
-            currentTime += Time.fixedDeltaTime;
+            currentTime += Time.deltaTime;
             myRigidbody.velocity = new Vector2(-MoveSpeed, myRigidbody.velocity.y);
             yield return null;
         }
@@ -79,7 +77,7 @@ public class Movement : MonoBehaviour
         float currentTime = 0;
 
         while (currentTime < moveTime) {
-            currentTime += Time.fixedDeltaTime;
+            currentTime += Time.deltaTime;
             myRigidbody.velocity = new Vector2(MoveSpeed, myRigidbody.velocity.y);
             yield return null;
         }

@@ -170,6 +170,24 @@ public class MatchTests : IDisposable
         Assert.Empty(Debug.loggedExceptions);
     }
 
+    /// <summary>A forced move runs for its seconds, not for as many physics steps, at 60 frames a second.</summary>
+    [Fact]
+    public void ForcedMoveLastsItsTime()
+    {
+        StartMatch(0, 0);
+        Movement movement = Object.FindObjectOfType<PlayerControl>().movement;
+        movement.DoCoroutineMove(2, 0.5f);
+        int frames = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            movement.myRigidbody.velocity = Vector2.zero;
+            Engine.Frame();
+            if (movement.myRigidbody.velocity.x > 0) frames++;
+        }
+        Assert.InRange(frames, 28, 31);
+        Assert.Empty(Debug.loggedExceptions);
+    }
+
     [Fact]
     public void ChosenLevelSavesABotLevelOfItsGroup()
     {
