@@ -66,7 +66,7 @@ public class PoolManager : TSingleton<PoolManager>
 				}
 				
 				GameObject[] instance = new GameObject[MAX_POOL_PER_OBJ];
-				int amount = target.total;
+				int amount = Mathf.Min(target.total, MAX_POOL_PER_OBJ);
 
 				for (int j = 0; j < amount; j++)
 				{
@@ -129,6 +129,12 @@ public class PoolManager : TSingleton<PoolManager>
                 return null;
             }
 
+            // A full list has no room for a copy.
+            if (m_PoolObject[typeInt].amount >= objList.Length)
+            {
+                return null;
+            }
+
             // A type built with total 0 has no first entry to copy, so this throws and the caller
             // gets null.
             GameObject clone = Instantiate(objList[0]) as GameObject;
@@ -136,8 +142,7 @@ public class PoolManager : TSingleton<PoolManager>
             clone.transform.parent = transform;
             clone.SetActive(false);
 
-			// The list has room for MAX_POOL_PER_OBJ (50) entries. Once amount reaches 50, this
-			// index throws and the catch below returns null, so a type never grows past 50.
+			// The list has room for MAX_POOL_PER_OBJ (50) entries, so a type never grows past 50.
 			m_PoolObject[typeInt].list[ m_PoolObject[typeInt].amount ] = clone;
 			m_PoolObject[typeInt].amount++;
 

@@ -188,6 +188,24 @@ public class MatchTests : IDisposable
         Assert.Empty(Debug.loggedExceptions);
     }
 
+    /// <summary>A type holds at most fifty copies, however many are set or asked for.</summary>
+    [Fact]
+    public void PoolHoldsAtMostFiftyOfAType()
+    {
+        GameObject host = new GameObject("Pool");
+        host.SetActive(false);
+        PoolManager pool = host.AddComponent<PoolManager>();
+        GameObject prefab = new GameObject("Hit").MarkAsPrefab();
+        pool.poolsList = new[] { new PoolsList { targetObject = new[] { new PoolTargetObject { type = PoolObjectType.HitEffect, prefab = prefab, total = 60 } } } };
+        host.SetActive(true);
+        Assert.Equal(50, pool.GetListObjectByType(PoolObjectType.HitEffect).amount);
+
+        for (int i = 0; i < 50; i++) Assert.NotNull(pool.GetFreeObject(PoolObjectType.HitEffect, Vector3.zero));
+        Assert.Null(pool.GetFreeObject(PoolObjectType.HitEffect, Vector3.zero));
+        Assert.Equal(50, host.transform.childCount);
+        Assert.Empty(Debug.loggedExceptions);
+    }
+
     [Fact]
     public void ChosenLevelSavesABotLevelOfItsGroup()
     {
