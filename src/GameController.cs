@@ -52,8 +52,8 @@ public class GameController : Singleton<GameController>
     }
     void SetUpGameMode()
     {
-        string gameMode = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("GameMode");
-        gameModeCurrent = JsonUtility.FromJson<GameMode>(gameMode);
+        int gameMode = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("GameMode");
+        gameModeCurrent = (GameMode)gameMode;
     }
     void SetSkinCPU()
     {

@@ -171,7 +171,7 @@ public class PanelChooseLevel : UIController
     {
         // The selected mode is saved for the Game scene and the result panels, which read it back
         // by the same key.
-        ObscuredObject.SetString("GameMode", JsonUtility.ToJson(gameModeToStart));
+        ObscuredObject.SetInt("GameMode", (int)gameModeToStart);
 
         Singleton<SoundManager>.s_Instance.PlayOnShoot(SoundType.MenuTap);
         Singleton<SoundManager>.s_Instance.StopMusic();

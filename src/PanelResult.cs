@@ -17,7 +17,7 @@ public class PanelResult : UIController
 
     private void OnEnable()
     {
-        GameMode gameMode = JsonUtility.FromJson<GameMode>(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("GameMode"));
+        GameMode gameMode = (GameMode)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("GameMode");
 
         foreach (GameObject item in groupButton)
         {

@@ -153,7 +153,7 @@ public class PanelTournament : UIController
         Singleton<SoundManager>.Instance.PlayOnShoot(SoundType.MenuTap);
         Singleton<SoundManager>.Instance.StopMusic();
         int currentRound = TournamentController.Instance.CurrentRoundValue;
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("GameMode", JsonUtility.ToJson(GameMode.Tournament));
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("GameMode", (int)GameMode.Tournament);
         // Rounds run from 0 to 2. From round 3 on, or once the tournament is done, starting again
         // costs one key.
         if (currentRound >= 3 || TournamentController.Instance.CurrentDoneTournament)

@@ -32,7 +32,7 @@ public class MatchTests : IDisposable
     {
         SceneManager.LoadScene("Home");
         Engine.Run(0.5f);
-        ObscuredPrefs.SetString("GameMode", JsonUtility.ToJson(GameMode.OneMatch));
+        ObscuredPrefs.SetInt("GameMode", (int)GameMode.OneMatch);
         ObscuredPrefs.SetInt("PlayerField", playerField);
         ObscuredPrefs.SetInt("LevelBot", levelBot);
         SceneManager.LoadScene("Game");
