@@ -90,9 +90,8 @@ public class PanelTournament : UIController
         {
             textButton.text = "Continue";
         }
-        // Only enabled when the key count is below zero; FillData sets the button again once saved
-        // data loads.
-        buttonContinue.interactable = TournamentController.Instance.CurrentKeyTournament < 0;
+        // FillData sets the button again once saved data loads.
+        buttonContinue.interactable = TournamentController.Instance.CurrentKeyTournament >= 0;
 
         StartCoroutine(FillData(temp));
     }
