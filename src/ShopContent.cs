@@ -108,14 +108,6 @@ public class ShopContent : MonoBehaviour
             Data data = category.GetData(i);
             bool isUsed = IsUsed(type, category, i);
 
-            // Parse changes only what an unlocked or used item shows, so the locked look comes first.
-            cell.textPrice.gameObject.SetActive(true);
-            cell.shadow.gameObject.SetActive(true);
-            cell.iconLock.gameObject.SetActive(true);
-            cell.imageUnlocked.gameObject.SetActive(false);
-            cell.imageSelected.gameObject.SetActive(false);
-            cell.itemShopSub.gameObject.SetActive(false);
-
             if (data is HeadData)
                 cell.Parse(type, (HeadData)data, i, isUsed);
             else

@@ -62,9 +62,9 @@ public class ShopItemInfo : MonoBehaviour
         priceItem = data.Price;
         isItemUnlocked = data.IsUnlocked;
         btnUnlock.image.sprite = buttonUnlock.buttonNormal;
+        imageSelected.gameObject.SetActive(false);
+        itemShopSub.gameObject.SetActive(false);
         
-        // Locked items keep the price, shadow and lock icon from their previous state, since only
-        // the unlocked case changes them.
         if (isItemUnlocked)
         {
             textPrice.gameObject.SetActive(false);
@@ -82,6 +82,13 @@ public class ShopItemInfo : MonoBehaviour
                 textPrice.text = "Used";
                 btnUnlock.image.sprite = buttonUnlock.buttonUsed;
             }
+        }
+        else
+        {
+            textPrice.gameObject.SetActive(true);
+            imageUnlocked.gameObject.SetActive(false);
+            shadow.gameObject.SetActive(true);
+            iconLock.gameObject.SetActive(true);
         }
         gameObject.SetActive(true);
     }

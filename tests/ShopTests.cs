@@ -101,6 +101,7 @@ public class ShopTests
         Engine.Click("BuyCharacter1");
         Assert.Equal("Used", Cell("Character1").textPrice.text);
         Assert.False(Cell("Character0").textPrice.gameObject.activeSelf);
+        Assert.False(Cell("Character0").imageSelected.gameObject.activeSelf);
         Assert.Equal(1, Skins<HeadSkinManager>().CurrentIndex);
         Assert.Equal("Leon", Engine.Find("head").GetComponent<Image>().sprite.name);
 
