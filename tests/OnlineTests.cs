@@ -89,7 +89,8 @@ public class OnlineTests : IDisposable
     [Fact]
     public void NameAndAvatarChangeReachTheRowsAndATakenNameIsRefused()
     {
-        Rival("Alice", 30);
+        PlayFabServer.Account alice = Rival("Alice", 5);
+        alice.SetStatistic("ScoreTournament", 30);
         PlayFabServer.AddAccount(SystemInfo.deviceUniqueIdentifier).SetStatistic("ScoreOneMatch", 10);
         OpenLeaderboard();
 
@@ -118,6 +119,21 @@ public class OnlineTests : IDisposable
         Assert.Contains("can't use that name", Engine.Show());
         Assert.Equal("Zed", Shown(Rows()).Find(r => r.isMyPlayer).textName.text);
         Assert.Equal("Zed", PlayFabServer.current.displayName);
+
+        // On the tournament tab Alice holds the player's first row: a new avatar leaves it alone.
+        Engine.Click("btnCloseNotification");
+        Assert.True(Engine.Click("tabButton1"));
+        Engine.Run(0.5f);
+        Assert.Equal("Alice", Shown(Rows())[0].textName.text);
+        Engine.Click("buttonChangeInfo");
+        Engine.Frame();
+        Engine.Click("profileBtnChangeAvatar");
+        Engine.Frame();
+        Engine.Click("Avatar2");
+        Engine.Click("btnCloseChooseAvatar");
+        Engine.Click("profileBtnOK");
+        Assert.Equal("Avatar2", PlayFabController.s_Instance.GetAvatarPlayer().name);
+        Assert.Equal("Avatar0", Shown(Rows())[0].avatar.sprite.name);
         Assert.Empty(Debug.loggedExceptions);
     }
 
