@@ -110,7 +110,11 @@ public class FacebookManager : MonoBehaviour
 
     void GetFacebookData(IGraphResult result)
     {
-        // The request asks only for the name field, so that key is read directly.
+        // The request asks only for the name field; a failed request has none and sets nothing.
+        if (result.ResultDictionary == null || !result.ResultDictionary.ContainsKey("name"))
+        {
+            return;
+        }
         string name = result.ResultDictionary["name"].ToString();
 
         Singleton<PlayFabController>.s_Instance.SetPlayerDisplayInfo(name, null, null);
