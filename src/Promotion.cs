@@ -128,8 +128,8 @@ public class Promotion : PopupBase
 		{
 
 
-			Texture tempTexture = www.texture;
-			Sprite mSprite = Sprite.Create(www.texture, 
+			Texture2D tempTexture = www.texture;
+			Sprite mSprite = Sprite.Create(tempTexture, 
 				new Rect(0, 0, tempTexture.width, tempTexture.height), Vector2.zero);
 
 			onCompleted.Invoke (mSprite);
