@@ -84,11 +84,11 @@ public class AudienceByStadium : MonoBehaviour
         {
             for (int i = 0; i < m_NumPosition; i++)
             {
-                int num = this.groupAudience[i].audience.transform.childCount;
+                int childCount = this.groupAudience[i].audience.transform.childCount;
 
                 DetermineNextIndex(this.groupAudience[i].idGroup);
 
-                for (int j = 0; j < num; j++)
+                for (int j = 0; j < childCount; j++)
                 {
                     // Child j takes layer j of the pose, so every pose needs at least as many
                     // layers as the group has children.

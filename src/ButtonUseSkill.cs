@@ -32,12 +32,12 @@ public class ButtonUseSkill : MonoBehaviour {
 	/// </summary>
 	IEnumerator CountDown(){
 		shadow.gameObject.SetActive (true);
-		float timeRemaining = 30;
+		float cooldownTime = 30;
 		float currentTime = 0;
 		shadow.fillAmount = 1;
-		while (currentTime < timeRemaining) {
+		while (currentTime < cooldownTime) {
 			currentTime += Time.deltaTime;
-			shadow.fillAmount = 1 - currentTime / timeRemaining;
+			shadow.fillAmount = 1 - currentTime / cooldownTime;
 			yield return new WaitForEndOfFrame ();
 		}
 		if (thisButton != null) {

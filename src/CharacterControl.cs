@@ -149,8 +149,8 @@ public class CharacterControl : MonoBehaviour {
 		}
 		// Squared distance, so 8 means about 2.83 units. Kicks only reach a ball at or below the
 		// body centre.
-		float distance = (movement.myRigidbody.position - BallController.s_Instance.rb.position).sqrMagnitude;
-		if (distance < m_DistanceKick) {
+		float sqrDistance = (movement.myRigidbody.position - BallController.s_Instance.rb.position).sqrMagnitude;
+		if (sqrDistance < m_DistanceKick) {
 			if (BallController.s_Instance.rb.position.y <= movement.myRigidbody.position.y) {
 				BallController.s_Instance.ForceToBall(GameConfig.ForceBallValue.FORCE_KICK);
 			}
@@ -303,20 +303,20 @@ public class CharacterControl : MonoBehaviour {
 
 	}
 
-	public void RunAnimMove(TypeAnimCharacter runUp, TypeAnimCharacter runDown) {
+	public void RunAnimMove(TypeAnimCharacter animLeftField, TypeAnimCharacter animRightField) {
 		if (!charSkin.CheckIsRunAnim(TypeAnimCharacter.Jump) && !charSkin.CheckIsRunAnim(TypeAnimCharacter.Kick) &&
 			!charSkin.CheckIsRunAnim(TypeAnimCharacter.HeadKick) && !charSkin.CheckIsRunAnim(TypeAnimCharacter.PackoutKick)) {
 
 			// Field 0 picks the first anim argument, so the same key shows mirrored anims on each
 			// side.
-			if (property.field == 0) {
-				if (!charSkin.CheckIsRunAnim(runUp)) {
-					charSkin.PlayAnim(runUp);
+			if (property.field == EnumsManager.FieldPlay.Left) {
+				if (!charSkin.CheckIsRunAnim(animLeftField)) {
+					charSkin.PlayAnim(animLeftField);
 				}
 			}
 			else {
-				if (!charSkin.CheckIsRunAnim(runDown)) {
-					charSkin.PlayAnim(runDown);
+				if (!charSkin.CheckIsRunAnim(animRightField)) {
+					charSkin.PlayAnim(animRightField);
 				}
 			}
 

@@ -73,8 +73,8 @@ public class CharacterSkillManager : Singleton<CharacterSkillManager> {
 	}
 
 	void ActionSkillGoalLarge(bool isMyCharacter) {
-		GoalPos myGoal = GetGoal(!isMyCharacter);
-		myGoal.ActionGoalScale(2, 2.18f, 10);
+		GoalPos oppsGoal = GetGoal(!isMyCharacter);
+		oppsGoal.ActionGoalScale(2, 2.18f, 10);
 
 		SoundManager.s_Instance.PlayOnShoot(SoundType.FX_SkillLargeGoal);
 	}

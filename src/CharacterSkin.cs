@@ -117,8 +117,8 @@ public class CharacterSkin : MonoBehaviour
             HeadData headFace = skin.GetHeadByIndex(-1);
             head.SetInfo(headFace, field);
 
-            ShoeData shoeFeffect = skin.GetShoeByIndex(-1);
-            shoe.SetInfo(shoeFeffect.Shoe, shoeFeffect.Effect, field);
+            ShoeData shoeData = skin.GetShoeByIndex(-1);
+            shoe.SetInfo(shoeData.Shoe, shoeData.Effect, field);
 
             HatData hatData = skin.GetHatByIndex(-1);
             if (hatData != null && hatData.IsUnlocked) {

@@ -12,11 +12,11 @@ public class CpuData : ScriptableObject
         // as an index by FsmCpu.
         property = new CpuProperty[9];
 
-        float timeMoveScale = 4;
-        float timeJumpScale = 10;
+        float moveSpeed = 4;
+        float jumpForce = 10;
         float timeDistanceSkillSpecial = 20;
 
-        int m_IndexSkill = 0;
+        int indexSkill = 0;
 
         TypeSkill[] allSkillInGame = new TypeSkill[6]
         {
@@ -29,11 +29,11 @@ public class CpuData : ScriptableObject
 
             // Each level is 0.5 faster, jumps 0.7 harder and waits 1 second less between special
             // skills: level 0 gets 4 / 10 / 20 seconds, level 8 gets 8 / 15.6 / 12 seconds.
-            cpuProperty.moveSpeed = timeMoveScale;
-            cpuProperty.jumpForce = timeJumpScale;
+            cpuProperty.moveSpeed = moveSpeed;
+            cpuProperty.jumpForce = jumpForce;
             cpuProperty.timeDistanceSkillSpecial = timeDistanceSkillSpecial;
-            timeMoveScale += 0.5f;
-            timeJumpScale += 0.7f;
+            moveSpeed += 0.5f;
+            jumpForce += 0.7f;
             timeDistanceSkillSpecial -= 1f;
 
             // Levels 0-2 get two skills, 3-5 get four, 6-8 get all six.
@@ -52,10 +52,10 @@ public class CpuData : ScriptableObject
             for (int j = 0; j < cpuProperty.listTypeSkillUse.Length; j++) {
                 // The skill index carries over between levels and wraps at six, so consecutive
                 // levels get different skills instead of always starting with SkillShoot.
-                cpuProperty.listTypeSkillUse[j] = allSkillInGame[m_IndexSkill];
-                m_IndexSkill++;
-                if (m_IndexSkill >= allSkillInGame.Length) {
-                    m_IndexSkill = 0;
+                cpuProperty.listTypeSkillUse[j] = allSkillInGame[indexSkill];
+                indexSkill++;
+                if (indexSkill >= allSkillInGame.Length) {
+                    indexSkill = 0;
                 }
             }
            

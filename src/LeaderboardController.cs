@@ -192,13 +192,13 @@ public class LeaderboardController : Singleton<LeaderboardController>
         List<PlayFabUserData> leaderboard = new List<PlayFabUserData>();
 
         // Check if not in Top10
-        int isInTop = ld.currentPlayer.leaderboardID;
+        int indexInTop = ld.currentPlayer.leaderboardID;
         // Reset first so an earlier out-of-top state doesn't leave a stale divider.
         linePos[type] = 0;
 
         // leaderboardID >= 0 means the player is already in the top list; score <= 0 means
         // unranked, so nothing is shown around them.
-        if (isInTop >= 0 || ld.currentPlayer.score <= 0)
+        if (indexInTop >= 0 || ld.currentPlayer.score <= 0)
         {
             for (int i = 0; i < 10; i++)
             {
@@ -224,20 +224,20 @@ public class LeaderboardController : Singleton<LeaderboardController>
 
         for (int i = 0; i < 10; i++)
         {
-            ItemDataLeaderboard itemGO = list[i];
+            ItemDataLeaderboard itemData = list[i];
 
             // Rows with score <= 0 keep their old values; LoadLeaderboard hides them by
             // totalScore.
             if (leaderboard[i].score > 0)
             {
-                itemGO.textName = leaderboard[i].userName;
-                itemGO.totalScore = leaderboard[i].score;
+                itemData.textName = leaderboard[i].userName;
+                itemData.totalScore = leaderboard[i].score;
                 // orderIndex is zero-based; the UI shows orderIndex + 1.
-                itemGO.orderIndex = leaderboard[i].id;
-                itemGO.playfabID = leaderboard[i].playfabID;
-                itemGO.indexAvatar = leaderboard[i].userPublisherData.idAvatar;
-                itemGO.numOfWin = leaderboard[i].userPublisherData.numOfWin;
-                itemGO.numOfLose = leaderboard[i].userPublisherData.numOfLose;
+                itemData.orderIndex = leaderboard[i].id;
+                itemData.playfabID = leaderboard[i].playfabID;
+                itemData.indexAvatar = leaderboard[i].userPublisherData.idAvatar;
+                itemData.numOfWin = leaderboard[i].userPublisherData.numOfWin;
+                itemData.numOfLose = leaderboard[i].userPublisherData.numOfLose;
             }
         }
 

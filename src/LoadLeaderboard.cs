@@ -93,11 +93,11 @@ public class LoadLeaderboard : UIController
         // Must match the ten rows of ItemTableLeaderboard.
         listTableLeaderboard.amount = 10;
         listTableLeaderboard.Init();
-        List<ItemLeaderboard> listTemplates = listTableLeaderboard.listItemsLeadboard;
+        List<ItemLeaderboard> listItems = listTableLeaderboard.listItemsLeadboard;
         // All rows start hidden until data with a positive score fills them.
         for (int i = 0; i < 10; i++)
         {
-            listTemplates[i].gameObject.SetActive(false);
+            listItems[i].gameObject.SetActive(false);
         }
 
         ChooseTableLeaderboard(m_Currenttab);

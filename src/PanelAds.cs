@@ -7,7 +7,7 @@ public class PanelAds : MonoBehaviour {
 
 	public List<Sprite> listAdsBanner;
 	public Image imageBanner;
-	private float m_TimeDurationBetween2Loops = 5;
+	private float m_TimeShowBanner = 5;
 
 	IEnumerator m_AutoChangeBanner;
 	private void OnEnable() {
@@ -27,11 +27,11 @@ public class PanelAds : MonoBehaviour {
 			while (i < listAdsBanner.Count)
 			{
 				imageBanner.sprite = listAdsBanner[i];
-				yield return new WaitForSeconds(m_TimeDurationBetween2Loops);
+				yield return new WaitForSeconds(m_TimeShowBanner);
 				i++;
 				if (i >= listAdsBanner.Count){
 					i = 0;
-					yield return new WaitForSeconds(m_TimeDurationBetween2Loops);
+					yield return new WaitForSeconds(m_TimeShowBanner);
 				}
 
 			}

@@ -25,7 +25,7 @@ public class PanelChooseLevel : UIController
 
     private List<SkillData> m_ListSkillData;
 
-    private SkillManager m_SkillData;
+    private SkillManager m_SkillManager;
 
     public GameMode gameModeToStart;
 
@@ -47,7 +47,7 @@ public class PanelChooseLevel : UIController
     {
         // Re-read on every enable so skills unlocked since the last visit are picked up by
         // UpdateItemUnlock.
-        m_SkillData = Singleton<DataCommon>.s_Instance.GetSkinByType<SkillManager>();
+        m_SkillManager = Singleton<DataCommon>.s_Instance.GetSkinByType<SkillManager>();
         Init();
         UpdateItemUnlock();
     }
@@ -60,7 +60,7 @@ public class PanelChooseLevel : UIController
     {
         for (int i = 0; i < listItemInit.Count; i++)
         {
-            if (!listItemInit[i].isUnlocked && m_SkillData.ListData[i].IsUnlocked)
+            if (!listItemInit[i].isUnlocked && m_SkillManager.ListData[i].IsUnlocked)
             {
                 listItemInit[i].isUnlocked = true;
                 listItemInit[i].UpdateDataItem();
@@ -74,7 +74,7 @@ public class PanelChooseLevel : UIController
         // Stored bot level is grouped by three, so levels 0-2 post 0, 3-5 post 1, and so on.
         this.PostEvent(EventID.ChooseLevel, ObscuredObject.GetInt("LevelBot") / 3);
 
-        m_ListSkillData = m_SkillData.ListData;
+        m_ListSkillData = m_SkillManager.ListData;
 
         ItemSkillBase itemSkillInit = itemDefault;
 

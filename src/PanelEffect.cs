@@ -35,8 +35,8 @@ public class PanelEffect : UIController
         {
             // Each firework lands within two units of its marker on x and y and returns to the
             // pool after two seconds.
-            GameObject effectAvatar = TSingleton<PoolManager>.Instance.GetFreeObject(PoolObjectType.FireWorkEffect, effectsPosition[i].position + MakeRandomOffsetPosition(), true, true);
-            StartCoroutine(DisableEffect(m_WaitTimeDisable, effectAvatar));
+            GameObject fireworkEffect = TSingleton<PoolManager>.Instance.GetFreeObject(PoolObjectType.FireWorkEffect, effectsPosition[i].position + MakeRandomOffsetPosition(), true, true);
+            StartCoroutine(DisableEffect(m_WaitTimeDisable, fireworkEffect));
         }
     }
 

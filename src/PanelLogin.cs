@@ -14,21 +14,21 @@ public class PanelLogin : ChangeDisplayInfo
 
     public Button btnSubmit;
 
-    bool m_IsLogin;
+    bool m_IsFirstTimeEnterGame;
     #endregion
 
     #region OVERRIDE
     public override void Start()
     {
         base.Start();
-        this.RegisterListener(EventID.LoadingDone, ShowPanelLoading);
+        this.RegisterListener(EventID.LoadingDone, OnLoadingDone);
     }
 
     private void OnDestroy()
     {
         if (EventDispatcher.HasInstance())
         {
-            EventDispatcher.Instance.RemoveListener(EventID.LoadingDone, ShowPanelLoading);
+            EventDispatcher.Instance.RemoveListener(EventID.LoadingDone, OnLoadingDone);
         }
     }
 
@@ -69,23 +69,23 @@ public class PanelLogin : ChangeDisplayInfo
 
     #region REQUIRE FUNCTIONS
     /// <summary>
-    /// Without the saved flag m_IsLogin stays false and the panel closes; when true, the form shows
-    /// once and the flag is cleared.
+    /// Without the saved flag m_IsFirstTimeEnterGame stays false and the panel closes; when true,
+    /// the form shows once and the flag is cleared.
     /// </summary>
-    void ShowPanelLoading(object param = null)
+    void OnLoadingDone(object param = null)
     {
-        bool param1 = (bool)param;
+        bool isLoadingDone = (bool)param;
 
         panelLoading.SetActive(false);
 
         if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey("FirstTimeEnterGame"))
         {
-            m_IsLogin = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("FirstTimeEnterGame");
+            m_IsFirstTimeEnterGame = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("FirstTimeEnterGame");
         }
 
-        if (m_IsLogin)
+        if (m_IsFirstTimeEnterGame)
         {
-            panelLogin.SetActive(param1);
+            panelLogin.SetActive(isLoadingDone);
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("FirstTimeEnterGame", false);
         }
         else

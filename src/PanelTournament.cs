@@ -27,7 +27,7 @@ public class PanelTournament : UIController
     void Start()
     {
         buttonContinue.onClick.AddListener(ContinueToStartGame);
-        buttonInfo.onClick.AddListener(OpenOpenInfo);
+        buttonInfo.onClick.AddListener(OpenInfo);
         // The slider shows TournamentController.timeCountingDown each frame against this maximum.
         sliderCountingTime.maxValue = 1200;
         this.RegisterListener(ObserverFramework.EventID.ChooseAvatar, ChangeAvatarMyPlayer);
@@ -68,9 +68,9 @@ public class PanelTournament : UIController
 
     private void SetUpDataTournament()
     {
-        int temp = TournamentController.Instance.CurrentRoundValue;
+        int currentRound = TournamentController.Instance.CurrentRoundValue;
         // A value of -1 means no round has started, so a fresh group of eight is drawn.
-        if (temp == -1)
+        if (currentRound == -1)
         {
             RandomPlayersRound1();
         }
@@ -81,7 +81,7 @@ public class PanelTournament : UIController
         if (TournamentController.Instance.CurrentDoneTournament)
         {
             TournamentController.Instance.AutoFinishTournament();
-            for (; temp < 3; temp++)
+            for (; currentRound < (int)CurrentRound.Champion; currentRound++)
             {
             }
             textButton.text = "New Tournament";
@@ -93,7 +93,7 @@ public class PanelTournament : UIController
         // FillData sets the button again once saved data loads.
         buttonContinue.interactable = TournamentController.Instance.CurrentKeyTournament >= 0;
 
-        StartCoroutine(FillData(temp));
+        StartCoroutine(FillData(currentRound));
     }
     private void RandomPlayersRound1()
     {
@@ -230,7 +230,7 @@ public class PanelTournament : UIController
             textNumOfKey.text = TournamentController.Instance.CurrentKeyTournament.ToString();
         }
     }
-    private void OpenOpenInfo()
+    private void OpenInfo()
     {
         panelInfo.OpenPanel();
     }

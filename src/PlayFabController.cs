@@ -673,16 +673,16 @@ public class PlayFabController : PersistentSingleton<PlayFabController>
             }
             else
             {
-                bool isOut = false;
+                bool hasBackup = false;
                 foreach (KeyValuePair<string, UserDataRecord> each in result.Data)
                 {
                     if (each.Key.Equals("KEY_BACKUP"))
                     {
-                        isOut = true;
+                        hasBackup = true;
                     }
                 }
 
-                if (isOut)
+                if (hasBackup)
                 {
                     foreach (KeyValuePair<string, UserDataRecord> each in result.Data)
                     {

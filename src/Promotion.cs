@@ -59,15 +59,15 @@ public class Promotion : PopupBase
 	{
 		base.OnClickedYes ();
 
-		string url = string.Empty;
+		string storeUrl = string.Empty;
 
 		#if UNITY_ANDROID
-		url = ANDROIDURL + m_CurrentGame.android_id;
+		storeUrl = ANDROIDURL + m_CurrentGame.android_id;
 		#elif UNITY_IOS
-		url = IOSURL + m_CurrentGame.ios_id;
+		storeUrl = IOSURL + m_CurrentGame.ios_id;
 		#endif
 
-		Application.OpenURL (url);
+		Application.OpenURL (storeUrl);
 	}
 
 	private List<GamePromo> parseJson(string json)
@@ -82,13 +82,13 @@ public class Promotion : PopupBase
 		List<GamePromo> list = jsonWrapper.games;
 		if (list != null) 
 		{
-			removeSubtraction (ref list);
+			removeExcludedGames (ref list);
 			return list;
 		}
 		return null;
 	}
 
-	private void removeSubtraction(ref List<GamePromo> list)
+	private void removeExcludedGames(ref List<GamePromo> list)
 	{
 		int count = list.Count;
 		for (int i = count - 1; i >= 0; i--) 

@@ -346,9 +346,9 @@ public static partial class GameScene
                 face = SceneTools.Picture("introFace" + SIDES[i], intro.transform)
             };
         }
-        Animator show3 = intro.gameObject.AddComponent<Animator>();
-        show3.AddState("Intro", 3f, true);
-        show3.AddEvent("Intro", 2.9f, "DeactivePanelIntro");
+        Animator introAnim = intro.gameObject.AddComponent<Animator>();
+        introAnim.AddState("Intro", 3f, true);
+        introAnim.AddEvent("Intro", 2.9f, "DeactivePanelIntro");
     }
 
     /// <summary>A button held down: pointer down and up call the given handlers (an Event Trigger).</summary>
