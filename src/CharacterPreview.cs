@@ -46,7 +46,7 @@ public class CharacterPreview : MonoBehaviour
         {
             ShoeSkinManager data = DataCommon.s_Instance.GetSkinByType<ShoeSkinManager>();
 
-            int index = (int)data.CurrentIndex;
+            int index = data.CurrentIndex;
             shoes.sprite = data.CurrentData().Shoe;
             SetEffectShoes(data, index);
         }
@@ -60,7 +60,7 @@ public class CharacterPreview : MonoBehaviour
             GlassSkinManager data = DataCommon.s_Instance.GetSkinByType<GlassSkinManager>();
             
             glass.sprite = data.CurrentData().Glass;
-            m_CurrentGlass = (int)DataCommon.s_Instance.GetSkinByType<GlassSkinManager>().CurrentIndex;
+            m_CurrentGlass = DataCommon.s_Instance.GetSkinByType<GlassSkinManager>().CurrentIndex;
 
             // Hidden when the index is negative or the current glass is locked.
             glass.gameObject.SetActive(m_CurrentGlass >= 0 && data.CurrentData().IsUnlocked);
@@ -71,7 +71,7 @@ public class CharacterPreview : MonoBehaviour
             HatSkinManager data = DataCommon.s_Instance.GetSkinByType<HatSkinManager>();
             
             hat.sprite = data.CurrentData().Hat;
-            m_CurrentHat = (int)DataCommon.s_Instance.GetSkinByType<HatSkinManager>().CurrentIndex;
+            m_CurrentHat = DataCommon.s_Instance.GetSkinByType<HatSkinManager>().CurrentIndex;
 
             // Same rule as glass: hidden unless the index is non-negative and the hat is unlocked.
             hat.gameObject.SetActive(m_CurrentHat >= 0 && data.CurrentData().IsUnlocked);

@@ -127,8 +127,7 @@ public class ConditionSkillSpecial : ICondition
 
     public bool Check()
     {
-        bool isActiveSkill = fsmCPU.isActiveSkill;
-        return isActiveSkill;
+        return fsmCPU.isActiveSkill;
     }
 
 }

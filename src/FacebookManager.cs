@@ -64,8 +64,7 @@ public class FacebookManager : MonoBehaviour
     {
         if (FB.IsInitialized)
         {
-            string builder = String.Format("FacebookManager OnInitCompleteCalled IsLoggedIn='{0}' IsInitialized='{1}'", FB.IsLoggedIn, FB.IsInitialized);
-            Debug.Log(builder);
+            Debug.Log(String.Format("FacebookManager OnInitCompleteCalled IsLoggedIn='{0}' IsInitialized='{1}'", FB.IsLoggedIn, FB.IsInitialized));
             FB.ActivateApp();
         }
         else
@@ -104,7 +103,6 @@ public class FacebookManager : MonoBehaviour
 
     public void GetUserNamePlayer()
     {
-        AccessToken token = AccessToken.CurrentAccessToken;
         FB.API("me?fields=name", HttpMethod.GET, GetFacebookData);
     }
 

@@ -52,8 +52,7 @@ public class GameController : Singleton<GameController>
     }
     void SetUpGameMode()
     {
-        int gameMode = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("GameMode");
-        gameModeCurrent = (GameMode)gameMode;
+        gameModeCurrent = (GameMode)CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("GameMode");
     }
     void SetSkinCPU()
     {

@@ -18,7 +18,7 @@ public class GoogleAnalyticsControl : PersistentSingleton<GoogleAnalyticsControl
         for (int i = 0; i < listIgnoreDevices.Length; i++)
         {
             //check current devices is in list
-            if (SystemInfo.deviceUniqueIdentifier.ToString() == listIgnoreDevices[i])
+            if (SystemInfo.deviceUniqueIdentifier == listIgnoreDevices[i])
             {
                 m_IsIgnoreAnalytics = true;
                 break;

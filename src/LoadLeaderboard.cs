@@ -371,8 +371,7 @@ public class LoadLeaderboard : UIController
         {
             return JsonUtility.FromJson<UserPublisherData>(PlayFabController.Instance.playerInfo[playFabID]);
         }
-        UserPublisherData userData = new UserPublisherData(0, 0, 0, 0);
-        return userData;
+        return new UserPublisherData(0, 0, 0, 0);
 
     }
 }

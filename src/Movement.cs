@@ -91,8 +91,7 @@ public class Movement : MonoBehaviour
         // Only the direction's x sign and size are used, so speed is full until very close; y
         // velocity is kept so gravity and jumps continue.
         float moveX = (target - myRigidbody.position).normalized.x * MoveSpeed;
-        Vector2 velocity = new Vector2(moveX, myRigidbody.velocity.y);
-        myRigidbody.velocity = velocity;
+        myRigidbody.velocity = new Vector2(moveX, myRigidbody.velocity.y);
     }
 
     public void     SetPosition(Vector3 target)

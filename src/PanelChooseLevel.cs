@@ -1,4 +1,4 @@
-using ObscuredObject = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs;
+using CodeStage.AntiCheat.ObscuredTypes;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
@@ -72,7 +72,7 @@ public class PanelChooseLevel : UIController
     private void Init()
     {
         // Stored bot level is grouped by three, so levels 0-2 post 0, 3-5 post 1, and so on.
-        this.PostEvent(EventID.ChooseLevel, ObscuredObject.GetInt("LevelBot") / 3);
+        this.PostEvent(EventID.ChooseLevel, ObscuredPrefs.GetInt("LevelBot") / 3);
 
         m_ListSkillData = m_SkillManager.ListData;
 
@@ -112,7 +112,7 @@ public class PanelChooseLevel : UIController
 
         // The saved picks are restored before any tap; when nothing parses, skill 0 is chosen as
         // the default.
-        ListSkillChoosed _listSkillChoosed = JsonUtility.FromJson<ListSkillChoosed>(ObscuredObject.GetString("SkillChoosed"));
+        ListSkillChoosed _listSkillChoosed = JsonUtility.FromJson<ListSkillChoosed>(ObscuredPrefs.GetString("SkillChoosed"));
 
         if (_listSkillChoosed != null)
         {
@@ -150,7 +150,7 @@ public class PanelChooseLevel : UIController
             m_SkillChoosed.listSkillChoosed.Remove(idSkill);
         }
        
-        ObscuredObject.SetString("SkillChoosed", JsonUtility.ToJson(m_SkillChoosed));
+        ObscuredPrefs.SetString("SkillChoosed", JsonUtility.ToJson(m_SkillChoosed));
     }
 
     /// <summary>
@@ -171,7 +171,7 @@ public class PanelChooseLevel : UIController
     {
         // The selected mode is saved for the Game scene and the result panels, which read it back
         // by the same key.
-        ObscuredObject.SetInt("GameMode", (int)gameModeToStart);
+        ObscuredPrefs.SetInt("GameMode", (int)gameModeToStart);
 
         Singleton<SoundManager>.s_Instance.PlayOnShoot(SoundType.MenuTap);
         Singleton<SoundManager>.s_Instance.StopMusic();

@@ -1,4 +1,3 @@
-using ObscuredObject = CodeStage.AntiCheat.ObscuredTypes.ObscuredInt;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -33,14 +33,13 @@ public class PanelShowAvatar : UIPanelChooseAvatar
     public override void SetIndexSelected(object param = null)
     {
         int index = (int)param;
-        int realIndex = index;       
 
         foreach (ItemChangeAvatar item in listIconAvatar)
         {
             item.effect.SetActive(false);
         }
 
-        listIconAvatar[realIndex].effect.SetActive(true);
+        listIconAvatar[index].effect.SetActive(true);
     }
     #endregion
 }

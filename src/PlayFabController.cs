@@ -688,8 +688,7 @@ public class PlayFabController : PersistentSingleton<PlayFabController>
                     {
                         if (each.Key.Equals("KEY_BACKUP"))
                         {
-                            string get = each.Value.Value;
-                            dataBackUp = JsonUtility.FromJson<DataBackUp>(get);
+                            dataBackUp = JsonUtility.FromJson<DataBackUp>(each.Value.Value);
                             SetDataAfterRestore(dataBackUp);
                         }
                     }

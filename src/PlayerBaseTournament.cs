@@ -108,8 +108,7 @@ public class PlayerData
     {
         for (int i = 0; i < groupPlayersData.Length; i++)
         {
-            GroupPlayerData group = new GroupPlayerData();
-            groupPlayersData[i] = group;
+            groupPlayersData[i] = new GroupPlayerData();
         }
     }
 }

@@ -70,7 +70,7 @@ public class PoolManager : TSingleton<PoolManager>
 
 				for (int j = 0; j < amount; j++)
 				{
-					GameObject obj = Instantiate(target.prefab) as GameObject;
+					GameObject obj = Instantiate(target.prefab);
 
 					obj.transform.parent = transform;
 					obj.SetActive(false);
@@ -137,7 +137,7 @@ public class PoolManager : TSingleton<PoolManager>
 
             // A type built with total 0 has no first entry to copy, so this throws and the caller
             // gets null.
-            GameObject clone = Instantiate(objList[0]) as GameObject;
+            GameObject clone = Instantiate(objList[0]);
 
             clone.transform.parent = transform;
             clone.SetActive(false);
