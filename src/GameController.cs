@@ -43,9 +43,9 @@ public class GameController : Singleton<GameController>
         Singleton<SoundManager>.Instance.SetMusicVolume(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("StateMusic"));
         SetFieldPlay();
         SetSkinCPU();
-        // The int overload of Random.Range excludes the upper bound, so the music is one of sound
-        // types 7 to 10.
-        SoundType soundRandom = (SoundType)Random.Range(7, 11);
+        // The int overload of Random.Range excludes the upper bound, so the music is one of BG_Game1
+        // to BG_Game4.
+        SoundType soundRandom = (SoundType)Random.Range((int)SoundType.BG_Game1, (int)SoundType.BG_Game4 + 1);
         Singleton<SoundManager>.Instance.PlaySound(soundRandom, true);
         ChangeBackground();
         isGameStart = false;

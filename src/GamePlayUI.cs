@@ -155,14 +155,14 @@ public class GamePlayUI : Singleton<GamePlayUI> {
         // Draw, win and loss map to resultText indexes 2, 0 and 1. isWin stays false for both draw
         // and loss.
         if (m_ValueScore[playerSide] == m_ValueScore[1 - playerSide]) {
-            imageResult.sprite = resultText[2];
+            imageResult.sprite = resultText[(int)ResultMatch.Draw];
         }
         else if (m_ValueScore[playerSide] > m_ValueScore[1 - playerSide]) {
-            imageResult.sprite = resultText[0];
+            imageResult.sprite = resultText[(int)ResultMatch.Win];
             isWin = true;
         }
         else {
-            imageResult.sprite = resultText[1];
+            imageResult.sprite = resultText[(int)ResultMatch.Lose];
         }
         
         playerResult[playerSide].SetData(-1, m_UserData.userName, m_UserData.userPublisherData.idAvatar, m_ValueScore[playerSide],isWin);
@@ -188,7 +188,7 @@ public class GamePlayUI : Singleton<GamePlayUI> {
     int CalculateRewardScore(){
         int levelBot    = ObscuredPrefs.GetInt("LevelBot", 0);
         int result      = 0;
-        if ((int)m_PlayerField == 0 && (m_ValueScore[0] > m_ValueScore[1])){
+        if (m_PlayerField == EnumsManager.FieldPlay.Left && (m_ValueScore[0] > m_ValueScore[1])){
             result = (levelBot + 1) * (m_ValueScore[0] - m_ValueScore[1]) * (int)GameConfig.OFFSET_COIN;
         }
         else if (m_PlayerField == EnumsManager.FieldPlay.Right && (m_ValueScore[0] < m_ValueScore[1])){
@@ -305,12 +305,12 @@ public class GamePlayUI : Singleton<GamePlayUI> {
             m_FinishGame = true;
             int currentRound = TournamentController.Instance.CurrentRoundValue + 1;
             EventDispatcherExtension.PostEvent(this,EventID.NextRound);
-            if (!isWin || currentRound >= 3){
+            if (!isWin || currentRound >= (int)CurrentRound.Champion){
                 TournamentController.Instance.CurrentDoneTournament = true;
                 panelsGamePlay.panelResult.ClosePanel();
                 panelsGamePlay.panelResultTournament.OpenPanel();
                 Singleton<GoogleAnalyticsControl>.s_Instance.LogAnalyticString(AnalyticsType.Tournament,((CurrentRound)currentRound).ToString(),1);
-                if (currentRound == 3 && isWin){
+                if (currentRound == (int)CurrentRound.Champion && isWin){
                     Singleton<GoogleAnalyticsControl>.s_Instance.LogAnalyticString(AnalyticsType.Tournament,"WinTournament",1);
                     panelsGamePlay.panelRateUs.OpenPanel();
                 }

@@ -49,7 +49,7 @@ public class ItemTableLeaderboard
         listItemData = new List<ItemDataLeaderboard>();
         // Fixed at ten rows; LoadLeaderboardByType in both classes indexes 0 to 9 without bounds
         // checks.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PlayFabController.LEADERBOARD_NUM; i++)
         {
             ItemDataLeaderboard item = new ItemDataLeaderboard(0, string.Empty, string.Empty, 0, 0);
             listItemData.Add(item);
@@ -200,7 +200,7 @@ public class LeaderboardController : Singleton<LeaderboardController>
         // unranked, so nothing is shown around them.
         if (indexInTop >= 0 || ld.currentPlayer.score <= 0)
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < PlayFabController.LEADERBOARD_NUM; i++)
             {
                 // Both source lists must hold at least 10 and 5 entries or this throws.
                 leaderboard.Add(desLeaderboard[i]);
@@ -216,13 +216,13 @@ public class LeaderboardController : Singleton<LeaderboardController>
                 leaderboard.Add(desLeaderboard[i]);
             }
 
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < PlayFabController.LEADERBOARD_AROUND_NUM; i++)
             {
                 leaderboard.Add(desLeaderboardAroundUser[i]);
             }
         }
 
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PlayFabController.LEADERBOARD_NUM; i++)
         {
             ItemDataLeaderboard itemData = list[i];
 

@@ -91,11 +91,11 @@ public class LoadLeaderboard : UIController
     void Init()
     {
         // Must match the ten rows of ItemTableLeaderboard.
-        listTableLeaderboard.amount = 10;
+        listTableLeaderboard.amount = PlayFabController.LEADERBOARD_NUM;
         listTableLeaderboard.Init();
         List<ItemLeaderboard> listItems = listTableLeaderboard.listItemsLeadboard;
         // All rows start hidden until data with a positive score fills them.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PlayFabController.LEADERBOARD_NUM; i++)
         {
             listItems[i].gameObject.SetActive(false);
         }
@@ -291,7 +291,7 @@ public class LoadLeaderboard : UIController
         ItemTableLeaderboard data = LeaderboardController.Instance.listItemLeaderboard[type];
 
         // The UI list must hold at least ten items.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < PlayFabController.LEADERBOARD_NUM; i++)
         {
 
             list[i].gameObject.SetActive(data.listItemData[i].totalScore > 0);

@@ -61,10 +61,10 @@ public class Movement : MonoBehaviour
             return;
         }
 
-        if (dir == 1) {
+        if (dir == (int)EnumsManager.MoveDirection.Left) {
             StartCoroutine(CoMoveLeft(moveTime));
         }
-        else if (dir == 2) {
+        else if (dir == (int)EnumsManager.MoveDirection.Right) {
             StartCoroutine(CoMoveRight(moveTime));
         }
         else {

@@ -29,7 +29,7 @@ public class PanelTournament : UIController
         buttonContinue.onClick.AddListener(ContinueToStartGame);
         buttonInfo.onClick.AddListener(OpenInfo);
         // The slider shows TournamentController.timeCountingDown each frame against this maximum.
-        sliderCountingTime.maxValue = 1200;
+        sliderCountingTime.maxValue = TournamentController.TIME_GET_KEY;
         this.RegisterListener(ObserverFramework.EventID.ChooseAvatar, ChangeAvatarMyPlayer);
     }
 

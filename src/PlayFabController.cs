@@ -599,7 +599,7 @@ public class PlayFabController : PersistentSingleton<PlayFabController>
     {
         if (!ObscuredPrefs.GetBool(KEY_CHANGE_SCORE, false))
         {
-            currentPlayer.userPublisherData.userScore = currentPlayer.userPublisherData.numOfWin * 3 - currentPlayer.userPublisherData.numOfLose;
+            currentPlayer.userPublisherData.userScore = currentPlayer.userPublisherData.numOfWin * POINT_ADD_WIN - currentPlayer.userPublisherData.numOfLose;
             ObscuredPrefs.SetBool(KEY_CHANGE_SCORE, true);
         }
 
@@ -612,7 +612,7 @@ public class PlayFabController : PersistentSingleton<PlayFabController>
         else
         {
             currentPlayer.userPublisherData.numOfLose++;
-            currentPlayer.userPublisherData.userScore -= 1;
+            currentPlayer.userPublisherData.userScore -= POINT_SUBS_LOSE;
         }
         SaveObscured(KEY_LOCAL_USER_DATA, JsonUtility.ToJson(currentPlayer));
         Dictionary<string, string> dic = new Dictionary<string, string>();

@@ -14,10 +14,10 @@ public class StateJump : State
     {
         // Gives a 0.2 second sideways push, left for direction 1 and right for 2, before the jump.
         if (field == EnumsManager.FieldPlay.Left) {
-            movement.DoCoroutineMove(1, 0.2f);
+            movement.DoCoroutineMove((int)EnumsManager.MoveDirection.Left, 0.2f);
         }
         else {
-            movement.DoCoroutineMove(2, 0.2f);
+            movement.DoCoroutineMove((int)EnumsManager.MoveDirection.Right, 0.2f);
         }
         movement.Jump();
     }

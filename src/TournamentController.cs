@@ -146,7 +146,7 @@ public class TournamentController : TSingleton<TournamentController>
     {
         PlayerData data = LoadData();
         if (data == null) return;
-        for (int round = Mathf.Max(CurrentRoundValue, 0); round < 3; round++) {
+        for (int round = Mathf.Max(CurrentRoundValue, 0); round < (int)CurrentRound.Champion; round++) {
             PlayRound(data, round, -1);
             CurrentRoundValue = round + 1;
         }
@@ -187,7 +187,7 @@ public class TournamentController : TSingleton<TournamentController>
     {
         int round = CurrentRoundValue;
         PlayerData data = LoadData();
-        if (data == null || round < 0 || round >= 3) return;
+        if (data == null || round < 0 || round >= (int)CurrentRound.Champion) return;
 
         GroupPlayerData group = data.groupPlayersData[round];
         int myIndex = FindMyPlayer(group);
@@ -241,7 +241,7 @@ public class TournamentController : TSingleton<TournamentController>
         ObscuredPrefs.SetString(KEY_DATA, JsonUtility.ToJson(data));
         int round = CurrentRoundValue;
         string cpu = string.Empty;
-        if (round >= 0 && round < 3 && !CurrentDoneTournament) {
+        if (round >= 0 && round < (int)CurrentRound.Champion && !CurrentDoneTournament) {
             GroupPlayerData group = data.groupPlayersData[round];
             int myIndex = FindMyPlayer(group);
             if (myIndex >= 0) {
